@@ -16,6 +16,10 @@ public static class TestPlayer
         DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "ramen-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataPath);
         UnityEngine.Random.Source = new System.Random(1);
+        // A new process: the loader appends to these tables.
+        GameData.DrinkList.Clear(); GameData.GuestList.Clear(); GameData.RamenList.Clear();
+        GameData.LevelBtnPos.Clear(); GameData.FoodCost.Clear(); GameData.NewnoodleViewList.Clear();
+        GameData.FoodOnBowl.Clear();
         Player.Start(DataPath);
     }
 
@@ -31,4 +35,11 @@ public static class TestPlayer
     }
 
     public static GameObject Find(string path) => Player.Resolve(path);
+
+    /// <summary>From the start through the title to the loading scene and the frames after it.</summary>
+    public static string ToLoading()
+    {
+        Start();
+        return Run("wait 3", "click Canvas/StartBtn", "wait 1");
+    }
 }
