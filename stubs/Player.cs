@@ -85,6 +85,7 @@ public static class Player
 
     public static void Click(string path)
     {
+        Engine.StartPending();
         GameObject target = Resolve(path);
         if (target == null || !target.activeInHierarchy)
         {

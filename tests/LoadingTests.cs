@@ -7,7 +7,7 @@ public class LoadingTests
     [Fact]
     public void LoadingReadsEveryTableThenAsksForTheLevelMap()
     {
-        string log = TestPlayer.ToLoading();
+        string log = TestPlayer.ToMap();
         Assert.Contains("[scene] LoadingScene", log);
         Assert.Contains("[scene] LevelScene", log);
         Assert.Equal(0, Engine.ExceptionCount);
@@ -43,7 +43,7 @@ public class LoadingTests
     [Fact]
     public void EveryOfferedRamenCanBeCookedOnItsLevelsBench()
     {
-        TestPlayer.ToLoading();
+        TestPlayer.ToMap();
         Assert.Equal(new[] { 1 }, GameData.LevelNoodleviewList[0]);
         Assert.Equal(new System.Collections.Generic.List<int> { 101, 102, 301 }, GameData.NoodleInFoodList[0]);
         Assert.Contains(new Vector2(102, 3), GameData.FoodOnWorkBench[0]);

@@ -36,10 +36,20 @@ public static class TestPlayer
 
     public static GameObject Find(string path) => Player.Resolve(path);
 
-    /// <summary>From the start through the title to the loading scene and the frames after it.</summary>
-    public static string ToLoading()
+    /// <summary>A save made by setup (on top of a new game's), then the start, the title, loading
+    /// and the level map.</summary>
+    public static string ToMap(Action setup = null)
     {
-        Start();
+        string path = Path.Combine(Path.GetTempPath(), "ramen-test-" + Guid.NewGuid().ToString("N"));
+        Application.persistentDataPath = path;
+        new GameSaveController().GamedataRead();
+        setup?.Invoke();
+        new GameSaveController().GameDataSave();
+        Start(path);
         return Run("wait 3", "click Canvas/StartBtn", "wait 1");
     }
+
+    public static T Get<T>(string path) => Find(path).GetComponent<T>();
+    public static string Text(string path) => Get<UnityEngine.UI.Text>(path).text;
+    public static bool Active(string path) => Find(path) != null && Find(path).activeInHierarchy;
 }

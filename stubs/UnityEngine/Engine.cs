@@ -235,19 +235,25 @@ namespace UnityEngine
                 if (go.activeInHierarchy) Activate(go);
         }
 
+        /// <summary>Start for every enabled behaviour of an active object that has not started yet.</summary>
+        public static void StartPending()
+        {
+            foreach (MonoBehaviour b in AllActive().SelectMany(g => g.m_Components.OfType<MonoBehaviour>()).ToList())
+                if (!b.m_Started && b.enabled && !b.m_Destroyed && b.gameObject.activeInHierarchy)
+                {
+                    b.m_Started = true;
+                    Message(b, "Start");
+                }
+        }
+
         /// <summary>Runs one frame: Start, Update, Invoke, coroutines, Destroy, scene load.</summary>
         public static void Step()
         {
             FrameCount++;
             Time.deltaTime = FrameTime;
             Time.time = FrameCount * FrameTime;
+            StartPending();
             var behaviours = AllActive().SelectMany(g => g.m_Components.OfType<MonoBehaviour>()).ToList();
-            foreach (MonoBehaviour b in behaviours)
-                if (!b.m_Started && b.enabled && !b.m_Destroyed && b.gameObject.activeInHierarchy)
-                {
-                    b.m_Started = true;
-                    Message(b, "Start");
-                }
             foreach (MonoBehaviour b in behaviours)
                 if (b.m_Started && b.enabled && !b.m_Destroyed && b.gameObject.activeInHierarchy) Message(b, "Update");
 
