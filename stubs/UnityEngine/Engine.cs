@@ -86,11 +86,26 @@ namespace UnityEngine
                 {
                     ParameterInfo[] ps = m.GetParameters();
                     if (ps.Length == 0) none = none ?? m;
-                    else if (!noArgsOnly && ps.Length == 1 && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value))) return m;
+                    else if (!noArgsOnly && ps.Length == 1 && Accepts(ps[0].ParameterType, value)) return m;
                 }
                 if (none != null) return none;
             }
             return null;
+        }
+
+        static bool Accepts(Type type, object value)
+        {
+            if (value == null) return !type.IsValueType;
+            return type.IsInstanceOfType(value) || (type.IsPrimitive && value.GetType().IsPrimitive);
+        }
+
+        /// <summary>The arguments for a method found by FindMethod; a number is converted to the parameter's type.</summary>
+        internal static object[] Args(MethodInfo m, object value)
+        {
+            ParameterInfo[] ps = m.GetParameters();
+            if (ps.Length == 0) return null;
+            Type type = ps[0].ParameterType;
+            return new[] { value != null && type.IsPrimitive && !type.IsInstanceOfType(value) ? Convert.ChangeType(value, type) : value };
         }
 
         internal static void Awaken(Behaviour b)
@@ -235,10 +250,11 @@ namespace UnityEngine
                 if (go.activeInHierarchy) Activate(go);
         }
 
-        /// <summary>Start for every enabled behaviour of an active object that has not started yet.</summary>
+        /// <summary>Start for every enabled behaviour of an active object that has not started yet,
+        /// the last in the hierarchy first, as Unity does with a loaded scene's objects.</summary>
         public static void StartPending()
         {
-            foreach (MonoBehaviour b in AllActive().SelectMany(g => g.m_Components.OfType<MonoBehaviour>()).ToList())
+            foreach (MonoBehaviour b in AllActive().Reverse().SelectMany(g => g.m_Components.OfType<MonoBehaviour>()).ToList())
                 if (!b.m_Started && b.enabled && !b.m_Destroyed && b.gameObject.activeInHierarchy)
                 {
                     b.m_Started = true;

@@ -157,7 +157,7 @@ namespace UnityEngine
                 MethodInfo m = Engine.FindMethod(mb.GetType(), methodName, value);
                 if (m == null) continue;
                 received = true;
-                m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { value });
+                m.Invoke(mb, Engine.Args(m, value));
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
@@ -236,7 +236,7 @@ namespace UnityEngine
         {
             MethodInfo m = Engine.FindMethod(GetType(), methodName, value);
             if (m == null) throw new MissingMethodException(GetType().Name, methodName);
-            var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
+            var routine = (IEnumerator)m.Invoke(this, Engine.Args(m, value));
             return StartCoroutine(routine);
         }
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this);
