@@ -254,12 +254,17 @@ namespace UnityEngine
         /// the last in the hierarchy first, as Unity does with a loaded scene's objects.</summary>
         public static void StartPending()
         {
-            foreach (MonoBehaviour b in AllActive().Reverse().SelectMany(g => g.m_Components.OfType<MonoBehaviour>()).ToList())
-                if (!b.m_Started && b.enabled && !b.m_Destroyed && b.gameObject.activeInHierarchy)
-                {
-                    b.m_Started = true;
-                    Message(b, "Start");
-                }
+            bool any = true;
+            while (any)
+            {
+                any = false;
+                foreach (MonoBehaviour b in AllActive().Reverse().SelectMany(g => g.m_Components.OfType<MonoBehaviour>()).ToList())
+                    if (!b.m_Started && b.enabled && !b.m_Destroyed && b.gameObject.activeInHierarchy)
+                    {
+                        b.m_Started = any = true;
+                        Message(b, "Start");
+                    }
+            }
         }
 
         /// <summary>Runs one frame: Start, Update, Invoke, coroutines, Destroy, scene load.</summary>

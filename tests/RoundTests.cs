@@ -1,0 +1,211 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class RoundTests
+{
+    const string Panel = RoundDriver.Panel;
+
+    [Fact]
+    public void ServedGuestsPayAndTheClockEndsTheRoundOpeningTheNextLevel()
+    {
+        RoundDriver.Start(3);
+        GameSceneController game = RoundDriver.Game;
+        Assert.Equal(1, game.m_CustomerCount);
+        RoundDriver.Serve(RoundDriver.FirstGuest());
+        int first = game.m_score;
+        Assert.True(first >= 12);
+        Assert.Equal((float)first / GameData.LevelScoreNumber[2], TestPlayer.Get<Image>(Panel + "/TopPanel/star_score/Fill").fillAmount, 3);
+        TestPlayer.Run("wait 8");
+        RoundDriver.Serve(RoundDriver.FirstGuest());
+        Assert.True(game.m_score > first);
+
+        TestPlayer.Run("wait 130");
+        Assert.True(TestPlayer.Active(Panel + "/CompletePanel/Dlg/Close_star_1"));
+        Assert.Equal(4, GameData.LastLevelIndex);
+        Assert.True(GameData.LevelStars[2] >= 1);
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
+
+    [Fact]
+    public void EachIngredientGoesInOnceAndASpoiledBowlGoesIntoTheBucket()
+    {
+        RoundDriver.Start(3, () => GameData.TutorialText.Remove("UnlikeRamen"));
+        string noodles = RoundDriver.FoodPath(101);
+        TestPlayer.Run("click " + noodles, "click " + noodles);
+        Assert.Equal(14, TestPlayer.Find(noodles).GetComponent<FoodBtnScript>().FoodCount);
+        Assert.Single(TestPlayer.Find(RoundDriver.Bench + "Bowl_1/kw_bowl").transform.Cast<Transform>());
+
+        TestPlayer.Run("click " + RoundDriver.Bench + "Benchtable/soup_yellow", "wait 2");
+        Assert.True(RoundDriver.Game.SoupBtnClickFlag == false && RoundDriver.Game.m_RamenCompleteIndex == -1);
+        Assert.True(TestPlayer.Active(Panel + "/TutorialPanel"));
+        Assert.Contains("UnlikeRamen", GameData.TutorialText);
+        TestPlayer.Run("click " + Panel + "/TutorialPanel/MaskParent/MaskImage/#0");
+        Assert.False(TestPlayer.Active(Panel + "/TutorialPanel"));
+        TestPlayer.Run("click " + noodles);
+        Assert.Equal(13, TestPlayer.Find(noodles).GetComponent<FoodBtnScript>().FoodCount);
+    }
+
+    [Fact]
+    public void PatienceDropsASnackAddsHeartsAndSixtyHeartsFillEveryGuest()
+    {
+        RoundDriver.Start(3, () => GameData.KitchenUpgrade[4] = 1);
+        GameSceneController game = RoundDriver.Game;
+        GuestController guest = game._GuestsInGame[RoundDriver.FirstGuest()].GetComponent<GuestController>();
+        TestPlayer.Run("wait 13");
+        Assert.Equal(4, guest.HEARTCOUNT);
+        TestPlayer.Run("click " + RoundDriver.Bench + "Benchtable/Food_117/#2", "click " + Panel + "/Guest_Parent/#" + guest.transform.GetSiblingIndex(), "wait 1");
+        Assert.Equal(5, guest.HEARTCOUNT);
+        Assert.Equal(2, game.SnackCount);
+
+        TestPlayer.Run("wait 30");
+        var waiting = game._GuestsInGame.Where(g => g != null).Select(g => g.GetComponent<GuestController>()).ToList();
+        Assert.Contains(waiting, g => g.HEARTCOUNT < 5);
+        game.SetCustomerHeart(60);
+        Assert.All(waiting, g => Assert.Equal(5, g.HEARTCOUNT));
+    }
+
+    [Fact]
+    public void AnIngredientRunsOutAndShowsTheUsedUpTutorialOnce()
+    {
+        RoundDriver.Start(3, () => GameData.TutorialText.Remove("UsedUp"));
+        string food = RoundDriver.FoodPath(102);
+        TestPlayer.Find(food).GetComponent<FoodBtnScript>().FoodCount = 0;
+        TestPlayer.Run("click " + food);
+        Assert.False(RoundDriver.Game.StartFlag);
+        Assert.True(TestPlayer.Active(Panel + "/TutorialPanel"));
+        Assert.Contains("UsedUp", GameData.TutorialText);
+        Assert.Empty(TestPlayer.Find(RoundDriver.Bench + "Bowl_1/kw_bowl").transform.Cast<Transform>());
+
+        TestPlayer.Run("click " + Panel + "/TutorialPanel/MaskParent/MaskImage/#0");
+        Assert.True(RoundDriver.Game.StartFlag);
+        Assert.True(TestPlayer.Active(Panel + "/TelephonePanel"));
+    }
+}
+
+public class TelephoneTests
+{
+    const string Phone = RoundDriver.Panel + "/TelephonePanel/";
+
+    [Fact]
+    public void PickUpToTheLimitFreeDeliveryComesLaterExpressAtOnceAndShortMoneyIsRefused()
+    {
+        RoundDriver.Start(3);
+        GameSceneController game = RoundDriver.Game;
+        FoodBtnScript noodles = game.FoodBtn[0].GetComponent<FoodBtnScript>();
+        game.m_score = 34;
+        TestPlayer.Run("click " + RoundDriver.Bench + "market_phone", "click " + Phone + "Dlg/ContentPanel/Food_Btn_1", "click " + Phone + "Dlg/ContentPanel/Food_Btn_2");
+        Assert.Equal("1/1", TestPlayer.Text(Phone + "Dlg/Get_CountText"));
+        Assert.False(TestPlayer.Active(Phone + "Dlg/ContentPanel/Food_Btn_2/Check_mark"));
+
+        TestPlayer.Run("click " + Phone + "ExpressBtn");
+        Assert.Equal(34, game.m_score);
+        Assert.Equal(15, noodles.FoodCount);
+
+        TestPlayer.Run("click " + Phone + "FreeBtn", "wait 1");
+        Assert.False(TestPlayer.Active(Phone));
+        Assert.Equal(15, noodles.FoodCount);
+        Assert.Equal(34, game.m_score);
+        TestPlayer.Run("wait 1.2");
+        Assert.Equal(30, noodles.FoodCount);
+        Assert.Equal(24, game.m_score);
+
+        game.m_score = 35;
+        TestPlayer.Run("click " + RoundDriver.Bench + "market_phone", "click " + Phone + "Dlg/ContentPanel/Food_Btn_1", "click " + Phone + "ExpressBtn");
+        Assert.Equal(45, noodles.FoodCount);
+        Assert.Equal(0, game.m_score);
+    }
+}
+
+public class PauseAndResultTests
+{
+    const string Pause = RoundDriver.Panel + "/PausePanel/Image/";
+    const string Result = RoundDriver.Panel + "/CompletePanel/Dlg/";
+
+    [Fact]
+    public void PauseStopsTheClockAndContinueRetryAndMenuLeadOn()
+    {
+        RoundDriver.Start(3);
+        TestPlayer.Run("click " + RoundDriver.Panel + "/TopPanel/pauseBtn");
+        Assert.True(TestPlayer.Active(RoundDriver.Panel + "/PausePanel"));
+        Assert.False(RoundDriver.Game.StartFlag);
+        TestPlayer.Run("click " + Pause + "soundBtn", "click " + Pause + "MusicBtn");
+        Assert.False(GameData.SoundFlag);
+        Assert.False(GameData.MusicFlag);
+        TestPlayer.Run("click " + Pause + "continueBtn");
+        Assert.True(RoundDriver.Game.StartFlag);
+        Assert.False(TestPlayer.Active(RoundDriver.Panel + "/PausePanel"));
+
+        int energy = GameData.PowerCount;
+        TestPlayer.Run("click " + RoundDriver.Panel + "/TopPanel/pauseBtn");
+        string log = TestPlayer.Run("click " + Pause + "RetryBtn");
+        Assert.True(log.Contains("[scene] GameScene"), log);
+        Assert.Equal(energy - 3, GameData.PowerCount);
+        TestPlayer.Run("click " + RoundDriver.Panel + "/TopPanel/pauseBtn");
+        Assert.Contains("[scene] LevelScene", TestPlayer.Run("click " + Pause + "MenuBtn"));
+    }
+
+    [Fact]
+    public void ResultShowsLevelStarsCountingScoreAndRewardsAndItsButtonsLeadOn()
+    {
+        RoundDriver.Start(3);
+        GameSceneController game = RoundDriver.Game;
+        game.SetCustomerScore(GameData.LevelScoreNumber[2]);
+        int cash = GameData.CashCount, coins = GameData.CoinCount;
+        TestPlayer.Run("wait 140");
+        Assert.True(TestPlayer.Active(Result + "Close_star_3"));
+        Assert.Equal(3, GameData.LevelStars[2]);
+        Assert.Equal(cash + 2, GameData.CashCount);
+        Assert.Equal(coins + GameData.LevelScoreNumber[2], GameData.CoinCount);
+        Assert.NotNull(TestPlayer.Find(Result + "Level_Num/NUMBER"));
+        Assert.Equal(GameData.LevelScoreNumber[2].ToString().Length, TestPlayer.Find(Result + "ScoreIMG_num/NUMBER").transform.childCount);
+        Assert.True(TestPlayer.Active(Result + "achievementBtn/Badge"));
+
+        Assert.Contains("[scene] LevelScene", TestPlayer.Run("click " + Result + "achievementBtn", "wait 0.2"));
+        Assert.True(TestPlayer.Active("Canvas/UpgradePanel/AchievementPan"));
+        Assert.Contains("[scene] GameScene", TestPlayer.Run("click Canvas/MainPanel/ScrollView/Scrollect/LevelBtnParent/LevelBtn_3", "click Canvas/StartLevelPanel/Content/StartBtn", "wait 1.2"));
+    }
+}
+
+public class RoundTutorialTests
+{
+    const string Tut = RoundDriver.Panel + "/TutorialPanel";
+    const string Hole = Tut + "/MaskParent/MaskImage/#0";
+
+    [Fact]
+    public void LevelOneGuidesTheFirstGuestFromOrderToCoins()
+    {
+        RoundDriver.Start(1, skipTutorials: false);
+        Assert.Equal(GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[3], TestPlayer.Text(Tut + "/Guide_girl/GuideBox/GuideText"));
+        TestPlayer.Run("click " + Tut, "wait 0.2");
+        Assert.Contains("FirstRamenView", GameData.TutorialText);
+        int[] steps = { 5, 6, 7 };
+        foreach (int step in steps)
+        {
+            TestPlayer.Run("click " + Hole, "wait 0.2");
+            Assert.Equal(GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[step], TestPlayer.Text(Tut + "/Guide_girl/GuideBox/GuideText"));
+        }
+        TestPlayer.Run("click " + Hole, "wait 2");
+        Assert.Contains("CompleteFood", GameData.TutorialText);
+        TestPlayer.Run("click " + Hole, "wait 3");
+        Assert.Contains("GetCoin", GameData.TutorialText);
+        TestPlayer.Run("click " + Hole, "wait 0.5");
+        Assert.True(RoundDriver.Game.m_score > 0);
+        Assert.True(RoundDriver.Game.StartFlag);
+        Assert.False(TestPlayer.Active(Tut));
+    }
+
+    [Fact]
+    public void LevelTwoShowsTheDrinkTutorial()
+    {
+        RoundDriver.Start(2);
+        Assert.Equal(GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[12], TestPlayer.Text(Tut + "/Guide_girl/GuideBox/GuideText"));
+        TestPlayer.Run("click " + Tut, "wait 0.2", "click " + Hole, "wait 0.2");
+        Assert.Equal(GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[14], TestPlayer.Text(Tut + "/Guide_girl/GuideBox/GuideText"));
+        TestPlayer.Run("click " + Hole);
+        Assert.False(TestPlayer.Active(Tut));
+        Assert.True(RoundDriver.Game.StartFlag);
+        Assert.Equal(9, RoundDriver.Game.FoodBtn[7].GetComponent<FoodBtnScript>().FoodCount);
+    }
+}
