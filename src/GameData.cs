@@ -387,8 +387,7 @@ static public class GameData {
 			m_Object.AddComponent<TweenScale>();
 		}
 		m_Object.transform.localScale = new Vector3(First,First,First);
-		// The dt parameter is not used here. The duration is fixed at 0.5 seconds.
-		TweenScale.Begin(m_Object,0.5f,new Vector3(Last,Last,Last)).method = UITweener.Method.EaseOut;
+		TweenScale.Begin(m_Object,dt,new Vector3(Last,Last,Last)).method = UITweener.Method.EaseOut;
 		m_Object.GetComponent<TweenScale>().PlayForward();
 	}
 	static public void AddAnimationMoveANDScale(GameObject m_Instance,Vector3 firstPos , Vector3 lastPos ,Vector3 firstScale,Vector3 lastScale){

@@ -514,6 +514,7 @@ public class GameSceneController: MonoBehaviour
 			return;
 		}
 		GameData.CashCount -= price;
+		snackBuyCount++;
 		// A refill always restores the full tray of three, whatever was left.
 		SnackCount = 3;
 		ViewSnack ();
@@ -1708,12 +1709,11 @@ public class GameSceneController: MonoBehaviour
 		SpoonSize_Height = SoupInBowl.GetComponent<RectTransform> ().rect.height;
 
 		Debug.Log("SpoonSize_Width::   "+SpoonSize_Width+"     SpoonSize_Height::    "+SpoonSize_Height);
-		// Button 1 (yellow) plays the animation named red and button 2 plays the one named yellow.
-		// The clip names must keep this pairing.
+		// Button 1 is the yellow soup and button 2 the red one.
 		if (index == 1) {
-			Bowl_InGame [nn].GetComponent<Animator>().Play("soup_redAnim");
-		} else if (index == 2) {
 			Bowl_InGame [nn].GetComponent<Animator>().Play("soup_yellowAnim");
+		} else if (index == 2) {
+			Bowl_InGame [nn].GetComponent<Animator>().Play("soup_redAnim");
 		}
 	}
 	
@@ -1773,6 +1773,7 @@ public class GameSceneController: MonoBehaviour
 
 	void GameSave ()
 	{
-	
+		GameSaveController _save = new GameSaveController ();
+		_save.GameDataSave ();
 	}
 }

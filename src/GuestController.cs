@@ -278,6 +278,7 @@ public class GuestController : MonoBehaviour, IPointerClickHandler
     {
         GetRamenScore();
         GetDrinkScore();
+        GetFortuneCatScore();
 
         // Base score is scaled by remaining hearts and then 2 is added. With 5 hearts the factor
         // is 1.0 (10/10); with 0 hearts it is 0.5. Example: TotalScore 40 and 3 hearts gives

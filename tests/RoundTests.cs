@@ -209,3 +209,47 @@ public class RoundTutorialTests
         Assert.Equal(9, RoundDriver.Game.FoodBtn[7].GetComponent<FoodBtnScript>().FoodCount);
     }
 }
+
+public class RoundMendsTests
+{
+    [Fact]
+    public void EscapeDuringARoundSavesAndGoesToTheMap()
+    {
+        RoundDriver.Start(3);
+        string save = System.IO.Path.Combine(TestPlayer.DataPath, "gamedata");
+        System.IO.File.Delete(save);
+        Assert.Contains("[scene] LevelScene", TestPlayer.Run("key Escape"));
+        Assert.True(System.IO.File.Exists(save));
+    }
+
+    static int FirstGuestScore(int fortuneCat)
+    {
+        RoundDriver.Start(3, () => GameData.KitchenUpgrade[3] = fortuneCat);
+        RoundDriver.Serve(RoundDriver.FirstGuest());
+        return RoundDriver.Game.m_score;
+    }
+
+    [Fact]
+    public void TheFortuneCatAddsItsBonusToAServedGuestsScore()
+    {
+        int plain = FirstGuestScore(0);
+        Assert.Equal(plain + GameData.KitUpgradeList[3][1].m_GiveNow, FirstGuestScore(1));
+    }
+
+    [Fact]
+    public void EachSnackRefillCostsFortyMoreThanTheLast()
+    {
+        RoundDriver.Start(3, () => { GameData.KitchenUpgrade[4] = 1; GameData.CashCount = 100; });
+        string tray = RoundDriver.Bench + "Benchtable/Food_117";
+        string guest = RoundDriver.Panel + "/Guest_Parent/#0";
+        for (int refill = 0; refill < 2; refill++)
+        {
+            for (int snack = 3; snack > 0; snack--)
+                TestPlayer.Run("click " + tray + "/#" + (snack - 1), "click " + guest, "wait 0.6");
+            Assert.Equal(0, RoundDriver.Game.SnackCount);
+            TestPlayer.Run("click " + tray, "click " + RoundDriver.Panel + "/SnackBuyPan/BuysnackBtn");
+            Assert.Equal(3, RoundDriver.Game.SnackCount);
+        }
+        Assert.Equal(100 - 20 - 60, GameData.CashCount);
+    }
+}
