@@ -70,6 +70,7 @@ public class AchievementDlgController : MonoBehaviour
 			TutorialPanel.SetActive(true);
 			TutorialPanel.GetComponent<TutorialController>().TutName = "AchieveClaim";
 			TutorialPanel.GetComponent<TutorialController>().TUTBUTTON = TutBtnObject;
+			TutorialPanel.GetComponent<TutorialController>().METHODBTNSCRIPT = TutBtnObject.GetComponent<ButtonScript>();
 			TutorialPanel.GetComponent<TutorialController>().InitTutorialPanel();
 		}
 	}
@@ -249,6 +250,7 @@ public class AchievementDlgController : MonoBehaviour
 					if (i == 0 && m_TabIndex == 0)
 					{
 						TutBtnObject = LockObject;
+						tutorial();
 
 					}
 

@@ -461,6 +461,21 @@ public class LevelSceneController : MonoBehaviour,IDragHandler, IEndDragHandler
 		Invoke ("Tutorial", 0.6f);
 	}
 	void Tutorial(){
+		TutorialController tut = TutorialPanel.GetComponent<TutorialController>();
+		if (TutBtnObject == null) {
+			if (GameData.TutorialFlag("FirstBtn")) return;
+			TutorialPanel.SetActive(true);
+			tut.TutName = GameData.TutorialFlag("Welcome") ? "FirstBtn" : "Welcome";
+			tut.TUTBUTTON = LevelBtn[0];
+			tut.METHODBTNSCRIPT = LevelBtn[0].GetComponent<ButtonScript>();
+		} else {
+			if (!GameData.TutorialFlag("FirstBtn") || GameData.TutorialFlag("LevelStartBtn")) return;
+			TutorialPanel.SetActive(true);
+			tut.TutName = "LevelStartBtn";
+			tut.TUTBUTTON = TutBtnObject;
+			tut.METHODBTNSCRIPT = TutBtnObject.GetComponent<ButtonScript>();
+		}
+		tut.InitTutorialPanel();
 	}
 	void CloseBtnClick(){
 		StartLevelPanel.SetActive(false);
@@ -531,6 +546,10 @@ public class LevelSceneController : MonoBehaviour,IDragHandler, IEndDragHandler
 		}
 		Rect cRect = LevelBtnParent.GetComponent<RectTransform>().rect;
 		Vector3 vec3 = new Vector3(0.0f,GameData.LevelBtnPos[lockLevelIndex - 1].y - cRect.height/2 + GameData.Can_Size.y,0.0f);
+		ScrollLockPan.transform.localPosition = vec3;
+		ScrollLockPan.SetActive (true);
+		InitLockExplainPan (TotalMax);
+		AddCloudAnim (ScrollLockPan.transform.GetChild (0).gameObject);
 	}
 	
 	void InitLockExplainPan(int index){

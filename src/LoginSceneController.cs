@@ -11,10 +11,9 @@ public class LoginSceneController : MonoBehaviour
     private GameObject Ramen;
     private void Start()
     {
-        // Runs first so saved values are loaded before the language index is set and sprites are
+        // Runs first so saved values, the language among them, are loaded before sprites are
         // picked.
         GameSaveDataRead();
-        GameData.LanguageIndex = 1;
         StartBtn = GameObject.Find("StartBtn").gameObject;
         Ramen = GameObject.Find("RamenMark").gameObject;
         Sprite[] mysp = Resources.LoadAll<Sprite>("Image/welcome");

@@ -103,6 +103,7 @@ public class UpgradePanelController : MonoBehaviour {
     }
 	public void UpdateMoneyData()
 	{
+		GameObject.Find("MainPanel").GetComponent<LevelSceneController>().ViewCoinData();
 	}
 
 	/// <summary>
@@ -290,11 +291,11 @@ public class UpgradePanelController : MonoBehaviour {
     void OnLanguageBtnClick(ButtonScript _Script)
     {
         int g_Level = _Script.LevelIndex;
-        // The clicked index in g_Level is not used; the language is always set to 1.
-        GameData.LanguageIndex = 1;
+        GameData.LanguageIndex = g_Level;
         InitLanguageBtn();
         SettingPan.SetActive(false);
         GameSave();
+        InitLanguageSelectedPanel();
     }
     void InitLanguageSelectedPanel()
     {
