@@ -127,6 +127,7 @@ public class PauseAndResultTests
     public void PauseStopsTheClockAndContinueRetryAndMenuLeadOn()
     {
         RoundDriver.Start(3);
+        Assert.Equal(new[] { "2,2", "2,1" }, SDKManager.Requests);
         TestPlayer.Run("click " + RoundDriver.Panel + "/TopPanel/pauseBtn");
         Assert.True(TestPlayer.Active(RoundDriver.Panel + "/PausePanel"));
         Assert.False(RoundDriver.Game.StartFlag);

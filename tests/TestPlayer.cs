@@ -16,6 +16,7 @@ public static class TestPlayer
         DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "ramen-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataPath);
         UnityEngine.Random.Source = new System.Random(1);
+        SDKManager.Requests.Clear();
         // A new process: the loader appends to these tables.
         GameData.DrinkList.Clear(); GameData.GuestList.Clear(); GameData.RamenList.Clear();
         GameData.LevelBtnPos.Clear(); GameData.FoodCost.Clear(); GameData.NewnoodleViewList.Clear();

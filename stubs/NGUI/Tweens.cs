@@ -79,32 +79,31 @@ public abstract class UITweener : MonoBehaviour
     }
 }
 
-public class TweenPosition : UITweener
+/// <summary>A tween of one vector of the object, from its value now to a target.</summary>
+public abstract class VectorTweener : UITweener
 {
     public Vector3 from, to;
-    public Vector3 value { get => transform.localPosition; set => transform.localPosition = value; }
+    public abstract Vector3 value { get; set; }
     protected override void OnUpdate(float factor) => value = Vector3.LerpUnclamped(from, to, factor);
 
-    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+    protected static T Begin<T>(GameObject go, float duration, Vector3 target) where T : VectorTweener
     {
-        TweenPosition comp = Begin<TweenPosition>(go, duration);
+        T comp = Begin<T>(go, duration);
         comp.from = comp.value;
-        comp.to = pos;
+        comp.to = target;
         return comp;
     }
 }
 
-public class TweenScale : UITweener
+public class TweenPosition : VectorTweener
 {
-    public Vector3 from = Vector3.one, to = Vector3.one;
-    public Vector3 value { get => transform.localScale; set => transform.localScale = value; }
-    protected override void OnUpdate(float factor) => value = Vector3.LerpUnclamped(from, to, factor);
+    public override Vector3 value { get => transform.localPosition; set => transform.localPosition = value; }
+    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos) => Begin<TweenPosition>(go, duration, pos);
+}
 
-    public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
-    {
-        TweenScale comp = Begin<TweenScale>(go, duration);
-        comp.from = comp.value;
-        comp.to = scale;
-        return comp;
-    }
+public class TweenScale : VectorTweener
+{
+    public TweenScale() { from = to = Vector3.one; }
+    public override Vector3 value { get => transform.localScale; set => transform.localScale = value; }
+    public static TweenScale Begin(GameObject go, float duration, Vector3 scale) => Begin<TweenScale>(go, duration, scale);
 }
