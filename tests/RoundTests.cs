@@ -254,3 +254,39 @@ public class RoundMendsTests
         Assert.Equal(100 - 20 - 60, GameData.CashCount);
     }
 }
+
+public class RoundLaterTutorialTests
+{
+    const string Tut = RoundDriver.Panel + "/TutorialPanel";
+    static string GuideText => TestPlayer.Text(Tut + "/Guide_girl/GuideBox/GuideText");
+    static string[] Yindao => GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO;
+
+    [Fact]
+    public void AWonRoundPointsToTheCollectionOnce()
+    {
+        RoundDriver.Start(3, () => GameData.TutorialText.Remove("Achievement"));
+        RoundDriver.Game.SetCustomerScore(GameData.LevelScoreNumber[2]);
+        TestPlayer.Run("wait 142");
+        Assert.Equal(Yindao[10], GuideText);
+        Assert.Contains("[scene] LevelScene", TestPlayer.Run("click " + Tut + "/MaskParent/MaskImage/#0/Dlg/achievementBtn", "wait 0.2"));
+        Assert.True(TestPlayer.Active("Canvas/UpgradePanel/AchievementPan"));
+        Assert.Single(GameData.TutorialText, "Achievement");
+    }
+
+    [Fact]
+    public void AnAngryGuestShowsTheSnackTutorialWhenSnacksAreBought()
+    {
+        RoundDriver.Start(3, () => { GameData.TutorialText.Remove("UseSnack"); GameData.KitchenUpgrade[4] = 1; });
+        GuestController guest = RoundDriver.Game._GuestsInGame[RoundDriver.FirstGuest()].GetComponent<GuestController>();
+        TestPlayer.Run("wait 42");
+        Assert.Equal(Yindao[19], GuideText);
+        Assert.False(RoundDriver.Game.StartFlag);
+        int hearts = guest.HEARTCOUNT;
+        TestPlayer.Run("click " + Tut + "/MaskParent/MaskImage/#0");
+        Assert.False(TestPlayer.Active(Tut));
+        TestPlayer.Run("click " + RoundDriver.Bench + "Benchtable/Food_117/#2", "click " + RoundDriver.Panel + "/Guest_Parent/#" + guest.transform.GetSiblingIndex(), "wait 1");
+        Assert.True(RoundDriver.Game.StartFlag);
+        Assert.Equal(2, RoundDriver.Game.SnackCount);
+        Assert.True(guest.HEARTCOUNT > hearts);
+    }
+}
