@@ -96,7 +96,7 @@ public static class Player
         {
             var handlers = t.GetComponents<IPointerClickHandler>().Where(h => ((Behaviour)h).isActiveAndEnabled).ToList();
             if (handlers.Count == 0) continue;
-            var data = new PointerEventData(EventSystem.current) { pointerPress = t.gameObject };
+            var data = new PointerEventData(EventSystem.current);
             foreach (IPointerClickHandler h in handlers) Engine.Run(() => h.OnPointerClick(data));
             return;
         }

@@ -4,32 +4,23 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
+    public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
     public enum Style { Once, Loop, PingPong }
 
     public Method method = Method.Linear;
     public Style style = Style.Once;
     public float duration = 1f;
-    public float delay;
     float m_Factor;
     int m_Direction = 1;
-
-    public float tweenFactor { get => m_Factor; set => m_Factor = Mathf.Clamp01(value); }
-    public AnimationOrTween.Direction direction => m_Direction > 0 ? AnimationOrTween.Direction.Forward : AnimationOrTween.Direction.Reverse;
 
     /// <summary>Plays towards the end; a tween that already stands at that end starts over.</summary>
     public void PlayForward() => Play(true);
     public void PlayReverse() => Play(false);
-    public void Play(bool forward)
+    void Play(bool forward)
     {
         m_Direction = forward ? 1 : -1;
         if (style == Style.Once && m_Factor == (forward ? 1f : 0f)) m_Factor = forward ? 0f : 1f;
         enabled = true;
-        Sample(m_Factor);
-    }
-    public void ResetToBeginning()
-    {
-        m_Factor = m_Direction > 0 ? 0f : 1f;
         Sample(m_Factor);
     }
 

@@ -148,8 +148,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine { Owner = owner };
-            co.Stack.Push(routine);
+            var co = new Coroutine { Owner = owner, Routine = routine };
             Coroutines.Add(co);
             Advance(co);
             return co;
@@ -158,31 +157,14 @@ namespace UnityEngine
         {
             foreach (Coroutine co in Coroutines.Where(c => c.Owner == owner)) co.Done = true;
         }
+        /// <summary>Runs the coroutine to its next yield; WaitForSeconds wakes it that much later, anything else the next frame.</summary>
         static void Advance(Coroutine co)
         {
-            while (!co.Done)
-            {
-                IEnumerator top = co.Stack.Peek();
-                bool more = false;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { co.Done = true; Run(() => throw e); return; }
-                if (!more)
-                {
-                    co.Stack.Pop();
-                    if (co.Stack.Count == 0) { co.Done = true; return; }
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator nested) { co.Stack.Push(nested); continue; }
-                co.Waiting = y;
-                co.WakeTime = y is WaitForSeconds w ? Time.time + w.Seconds : Time.time;
-                return;
-            }
-        }
-        static bool Ready(Coroutine co)
-        {
-            if (co.Waiting is Coroutine other) return other.Done;
-            return Time.time >= co.WakeTime;
+            bool more = false;
+            try { more = co.Routine.MoveNext(); }
+            catch (Exception e) { co.Done = true; Run(() => throw e); return; }
+            if (!more) { co.Done = true; return; }
+            co.WakeTime = Time.time + (co.Routine.Current is WaitForSeconds w ? w.Seconds : FrameTime / 2);
         }
 
         internal static void QueueDestroy(Object obj, float time) => Destroys.Add((obj, time));
@@ -288,7 +270,7 @@ namespace UnityEngine
             }
 
             foreach (Coroutine co in Coroutines.ToList())
-                if (!co.Done && Ready(co)) Advance(co);
+                if (!co.Done && Time.time >= co.WakeTime) Advance(co);
             Coroutines.RemoveAll(c => c.Done);
 
             foreach (var d in Destroys.Where(d => d.time <= Time.time).ToList())

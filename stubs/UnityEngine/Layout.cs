@@ -27,7 +27,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
         {
-            var dst = new GameObject(src.name, false) { m_ActiveSelf = src.m_ActiveSelf, tag = src.tag };
+            var dst = new GameObject(src.name, false) { m_ActiveSelf = src.m_ActiveSelf };
             map[src] = dst;
             foreach (Component c in src.m_Components)
                 map[c] = c is Transform ? dst.transform : dst.AttachNew(c.GetType());
@@ -203,11 +203,9 @@ namespace UnityEngine
             if (type == typeof(string)) return s.Trim('"');
             if (type.IsEnum) return Enum.Parse(type, s);
             if (type == typeof(bool)) return bool.Parse(s);
-            if (type == typeof(Sprite)) return Resources.Load<Sprite>(s);
             float[] n = s.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
             if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
             if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0);
-            if (type == typeof(Color)) return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1);
             return System.Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
         }
     }

@@ -32,16 +32,11 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static Object Instantiate(Object original) => Instantiate(original, null);
-        public static Object Instantiate(Object original, Transform parent)
+        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            GameObject go = original as GameObject ?? (original as Component)?.gameObject;
-            if (go == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject copy = Cloner.Clone(go, parent);
-            if (original is Component c) return copy.GetComponent(c.GetType());
-            return copy;
+            if (!(original is GameObject go) || go == null) throw new ArgumentException("The Object you want to instantiate is null.");
+            return (T)(Object)Cloner.Clone(go, parent);
         }
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t)
@@ -75,7 +70,6 @@ namespace UnityEngine
         internal readonly List<Component> m_Components = new List<Component>();
         internal bool m_ActiveSelf = true;
         internal bool m_IsAsset;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
@@ -134,21 +128,7 @@ namespace UnityEngine
             return null;
         }
         public T[] GetComponents<T>() => m_Components.Where(c => !c.m_Destroyed).OfType<T>().ToArray();
-        public T GetComponentInChildren<T>()
-        {
-            T mine = GetComponent<T>();
-            if (mine != null) return mine;
-            foreach (Transform child in transform.m_Children)
-            {
-                T found = child.gameObject.GetComponentInChildren<T>();
-                if (found != null) return found;
-            }
-            return default;
-        }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
@@ -183,14 +163,9 @@ namespace UnityEngine
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject?.transform;
         public override string name { get => m_GameObject?.name; set { if (m_GameObject != null) m_GameObject.name = value; } }
-        public string tag => m_GameObject.tag;
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
         public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-        public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>();
         public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => m_GameObject.SendMessage(methodName, value, options);
-        public void SendMessage(string methodName, object value) => m_GameObject.SendMessage(methodName, value);
-        public void SendMessage(string methodName) => m_GameObject.SendMessage(methodName);
     }
 
     public class Behaviour : Component
@@ -213,9 +188,8 @@ namespace UnityEngine
 
     public class Coroutine
     {
-        internal readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
+        internal IEnumerator Routine;
         internal MonoBehaviour Owner;
-        internal object Waiting;
         internal float WakeTime;
         internal bool Done;
     }
@@ -226,7 +200,6 @@ namespace UnityEngine
         internal float Seconds;
         public WaitForSeconds(float seconds) { Seconds = seconds; }
     }
-    public class WaitForEndOfFrame : YieldInstruction { }
 
     public class MonoBehaviour : Behaviour
     {
@@ -239,13 +212,7 @@ namespace UnityEngine
             var routine = (IEnumerator)m.Invoke(this, Engine.Args(m, value));
             return StartCoroutine(routine);
         }
-        public void StopCoroutine(string methodName) => Engine.StopCoroutines(this);
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Done = true; }
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public void Invoke(string methodName, float time) => Engine.Invokes.Add(new Engine.PendingInvoke { Target = this, Method = methodName, Time = Time.time + time });
-        public void CancelInvoke() => Engine.Invokes.RemoveAll(i => i.Target == this);
-        public void CancelInvoke(string methodName) => Engine.Invokes.RemoveAll(i => i.Target == this && i.Method == methodName);
-        public bool IsInvoking(string methodName) => Engine.Invokes.Any(i => i.Target == this && i.Method == methodName);
     }
 
     public class Transform : Component, IEnumerable
@@ -254,12 +221,9 @@ namespace UnityEngine
         internal readonly List<Transform> m_Children = new List<Transform>();
         [SerializeField] internal Vector3 m_LocalPosition;
         [SerializeField] internal Vector3 m_LocalScale = Vector3.one;
-        [SerializeField] internal Quaternion m_LocalRotation = Quaternion.identity;
 
         public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
         public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
-        public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
-        public Quaternion rotation { get => m_LocalRotation; set => m_LocalRotation = value; }
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
         public Vector3 position
         {
@@ -285,7 +249,6 @@ namespace UnityEngine
             m_Parent.m_Children.Insert(Math.Clamp(index, 0, m_Parent.m_Children.Count), this);
         }
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -317,7 +280,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public void DetachChildren() { foreach (Transform c in m_Children.ToList()) c.SetParent(null); }
         public IEnumerator GetEnumerator() => m_Children.ToList().GetEnumerator();
     }
 
@@ -329,7 +291,6 @@ namespace UnityEngine
         public Vector2 anchorMin { get => m_AnchorMin; set => m_AnchorMin = value; }
         public Vector2 anchorMax { get => m_AnchorMax; set => m_AnchorMax = value; }
         public Vector2 pivot { get => m_Pivot; set => m_Pivot = value; }
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Rect rect => new Rect(-m_SizeDelta.x * m_Pivot.x, -m_SizeDelta.y * m_Pivot.y, m_SizeDelta.x, m_SizeDelta.y);
     }
 }

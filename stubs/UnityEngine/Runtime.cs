@@ -13,10 +13,9 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; } = Engine.FrameTime;
-        public static float timeScale = 1f;
     }
 
-    public enum KeyCode { None, Escape, Return, Space, Backspace, Menu }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
@@ -31,7 +30,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
     }
 
@@ -107,35 +105,22 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool playOnAwake = true, loop, mute;
-        public float volume = 1, spread, maxDistance = 500;
+        public bool playOnAwake = true;
+        public float spread, maxDistance = 500;
         public AudioRolloffMode rolloffMode;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = enabled;
-        public void PlayOneShot(AudioClip c) { }
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
-        public float speed = 1;
         /// <summary>The name of the last state played.</summary>
         public string State { get; private set; }
         public void Play(string stateName) => State = stateName;
-        public void Play(string stateName, int layer) => State = stateName;
-        public void Play(string stateName, int layer, float normalizedTime) => State = stateName;
-        public void SetTrigger(string name) => State = name;
-        public void SetBool(string name, bool value) { }
     }
 
-    public class Animation : Behaviour
-    {
-        public string State { get; private set; }
-        public bool Play() => true;
-        public bool Play(string name) { State = name; return true; }
-        public void Stop() { }
-    }
+    public class Animation : Behaviour { }
 
     public class Canvas : Behaviour { }
 }

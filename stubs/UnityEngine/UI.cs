@@ -7,7 +7,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] Color m_Color = Color.white;
         public Color color { get => m_Color; set => m_Color = value; }
-        public bool raycastTarget = true;
         public RectTransform rectTransform => (RectTransform)transform;
     }
 
@@ -21,7 +20,6 @@ namespace UnityEngine.UI
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
         public Type type;
         public FillMethod fillMethod;
-        public int fillOrigin;
         public bool preserveAspect;
         public void SetNativeSize()
         {
@@ -36,11 +34,7 @@ namespace UnityEngine.UI
         public int fontSize = 14;
     }
 
-    public class Selectable : Behaviour
-    {
-        public bool interactable = true;
-    }
-    public class Button : Selectable { }
+    public class Button : Behaviour { }
 
     public class Mask : Behaviour
     {
@@ -55,22 +49,12 @@ namespace UnityEngine.EventSystems
         public static EventSystem current => Object.FindObjectOfType<EventSystem>();
     }
 
-    public class BaseEventData
+    public class PointerEventData
     {
-        public BaseEventData(EventSystem eventSystem) { }
+        public PointerEventData(EventSystem eventSystem) { }
     }
 
-    public class PointerEventData : BaseEventData
-    {
-        public Vector2 position;
-        public GameObject pointerPress;
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-    }
-
-    public interface IEventSystemHandler { }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler { void OnEndDrag(PointerEventData eventData); }
 }
