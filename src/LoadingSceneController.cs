@@ -15,6 +15,10 @@ public class LoadingSceneController : MonoBehaviour {
 
     //read the game data
     private void DataRead() {
+        // Each visit of this scene reads the tables anew, so the lists that the readers append to
+        // start empty.
+        GameData.DrinkList.Clear(); GameData.GuestList.Clear(); GameData.RamenList.Clear(); GameData.LevelBtnPos.Clear();
+        GameData.FoodCost.Clear(); GameData.NewnoodleViewList.Clear(); GameData.FoodOnBowl.Clear();
 
         DrinkListDataRead();
         GuestListDataRead();
@@ -216,8 +220,6 @@ public class LoadingSceneController : MonoBehaviour {
             m_v2temp.x = System.Convert.ToInt16(m_temp[0]);
             m_v2temp.y = System.Convert.ToInt16(m_temp[1]);
 
-            // This adds to the existing list, so running the loader twice would duplicate every
-            // entry.
             GameData.FoodOnBowl.Add(m_v2temp);
         }
     }

@@ -38,6 +38,13 @@ public class LoadingTests
             Assert.Single(res[12].RESSTORECASH);
             Assert.Single(res[13].RESSTOREINTRODUCEENERGY);
         }
+
+        // A second trip through loading reads the same tables, and the collection shows them.
+        TestPlayer.Run("key Escape", "wait 1", "click Canvas/StartBtn", "wait 1", "click Canvas/MainPanel/AchievementBtn");
+        Assert.Equal(0, Engine.ExceptionCount);
+        Assert.Equal(82, GameData.RamenList.Count);
+        Assert.Equal(15, GameData.DrinkList.Count);
+        Assert.Equal(8, GameData.GuestList.Count);
     }
 
     [Fact]

@@ -17,10 +17,6 @@ public static class TestPlayer
         Directory.CreateDirectory(DataPath);
         UnityEngine.Random.Source = new System.Random(1);
         SDKManager.Requests.Clear();
-        // A new process: the loader appends to these tables.
-        GameData.DrinkList.Clear(); GameData.GuestList.Clear(); GameData.RamenList.Clear();
-        GameData.LevelBtnPos.Clear(); GameData.FoodCost.Clear(); GameData.NewnoodleViewList.Clear();
-        GameData.FoodOnBowl.Clear();
         Player.Start(DataPath);
     }
 
