@@ -120,12 +120,13 @@ public class GameSaveController : MonoBehaviour {
 			if(GameData.PowerCount<24){
 				
 				// One energy point is restored per full 5 minutes since PowerTime. For example, 23
-				// minutes adds 4 points, capped at 24. If the clock moved backwards, the negative
-				// span adds nothing.
+				// minutes adds 4 points, capped at 24, and moves PowerTime on by the 20 minutes they
+				// used. If the clock moved backwards, the negative span adds nothing.
 				TimeSpan time =  DateTime.Now.Subtract(GameData.PowerTime);
 				int PowerMax = (int)(time.TotalMinutes/5);
 				if(PowerMax>=0){
 					GameData.PowerCount+=PowerMax;
+					GameData.PowerTime = GameData.PowerTime.AddMinutes(PowerMax*5);
 				}
 				if(GameData.PowerCount>24){
 					GameData.PowerCount = 24;

@@ -35,12 +35,14 @@ public class SaveTests
     [Fact]
     public void EnergyRefillsOnePointPerFiveMinutesUpTo24()
     {
-        FreshSave();
-        GameData.PowerCount = 10;
-        GameData.PowerTime = DateTime.Now.AddMinutes(-23);
-        new GameSaveController().GameDataSave();
-        new GameSaveController().GamedataRead();
-        Assert.Equal(14, GameData.PowerCount);
+        const string power = "Canvas/MainPanel/TopCoinPanel/Power/PowerText";
+        TestPlayer.ToMap(() => { GameData.PowerCount = 10; GameData.PowerTime = DateTime.Now.AddMinutes(-23); });
+        Assert.Equal("14/24", TestPlayer.Text(power));
+        TestPlayer.Start(TestPlayer.DataPath);
+        TestPlayer.Run("wait 3", "key Escape");
+        TestPlayer.Start(TestPlayer.DataPath);
+        TestPlayer.Run("wait 3", "click Canvas/StartBtn", "wait 1");
+        Assert.Equal("14/24", TestPlayer.Text(power));
 
         GameData.PowerTime = DateTime.Now.AddHours(-5);
         new GameSaveController().GameDataSave();
