@@ -38,6 +38,10 @@ public class MapTests
     public void LevelButtonOpensStartPanelAndPlayCostsThreeEnergy()
     {
         TestPlayer.ToMap(() => GameData.PowerCount = 2);
+        TestPlayer.Run("click " + Map + "LevelBtn_5");
+        Assert.Equal(0, Engine.ExceptionCount);
+        Assert.False(TestPlayer.Active("Canvas/StartLevelPanel"));
+        Assert.Empty(SDKManager.Requests);
         TestPlayer.Run("click " + Map + "LevelBtn_1");
         Assert.True(TestPlayer.Active("Canvas/StartLevelPanel"));
         Assert.Equal("20", TestPlayer.Text("Canvas/StartLevelPanel/Content/Next_target_score"));

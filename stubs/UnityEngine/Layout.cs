@@ -128,6 +128,9 @@ namespace UnityEngine
                     int paren = item.IndexOf('(');
                     Type type = FindType(paren < 0 ? item : item.Substring(0, paren).Trim());
                     Component c = typeof(Transform).IsAssignableFrom(type) ? go.transform : go.GetComponent(type) ?? go.AttachNew(type);
+                    // As in Unity, a serialized string field that the layout leaves out is "", not null.
+                    foreach (FieldInfo f in Cloner.SerializedFields(type))
+                        if (f.FieldType == typeof(string) && f.GetValue(c) == null) f.SetValue(c, "");
                     if (paren < 0) continue;
                     string args = item.Substring(paren + 1, item.LastIndexOf(')') - paren - 1);
                     foreach (string arg in SplitTop(args))
