@@ -527,12 +527,13 @@ public class LevelSceneController : MonoBehaviour,IDragHandler, IEndDragHandler
 		// The gate level is 30, 45, 60 and so on; starMax[TotalMax] holds the star total needed to
 		// pass it.
 		int lockLevelIndex =30 + 15 * TotalMax;
-		// LockClickFlag is set only when the player sits just past a gate and has the stars for
-		// it; it is cleared whenever the player is not just past a gate.
-		if (GameData.LastLevelIndex == lockLevelIndex + 1) {
-			// starMax has ten entries, so TotalMax must stay below 10, which holds while
+		// LockClickFlag is set only when the player sits just past a gate (31, 46, ...) and has
+		// the stars of that passed gate, starMax[TotalMax - 1]; it is cleared whenever the player
+		// is not just past a gate.
+		if (TotalMax > 0 && GameData.LastLevelIndex == lockLevelIndex - 14) {
+			// starMax has ten entries, so TotalMax must stay below 11, which holds while
 			// LastLevelIndex is at most 180.
-			if (GameData.TotalStarCount >= starMax[TotalMax]) {
+			if (GameData.TotalStarCount >= starMax[TotalMax - 1]) {
 				GameData.LockClickFlag = true;
 
 			}

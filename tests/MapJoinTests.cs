@@ -33,6 +33,13 @@ public class MapJoinTests
         Assert.Equal(GameData.LanguageYindao[0][14].RESLOCKNAME[2], TestPlayer.Text("Canvas/LockExplainPan/Content/Explain"));
         TestPlayer.Run("click Canvas/LockExplainPan/Content/OkBtn");
         Assert.False(TestPlayer.Active("Canvas/LockExplainPan"));
+
+        // Just past the gate at 30 with its 60 stars: the cloud congratulates, once.
+        TestPlayer.ToMap(() => { GameData.LastLevelIndex = 31; for (int i = 0; i < 30; i++) GameData.LevelStars[i] = 2; });
+        TestPlayer.Run("click " + cloud);
+        Assert.Equal(GameData.LanguageYindao[0][14].RESLOCKNAME[0], TestPlayer.Text("Canvas/LockExplainPan/Content/Explain"));
+        TestPlayer.Run("click Canvas/LockExplainPan/Content/OkBtn");
+        Assert.False(GameData.LockClickFlag);
     }
 
     [Fact]
