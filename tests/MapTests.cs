@@ -11,8 +11,9 @@ public class MapTests
     [Fact]
     public void MapShowsOpenLevelsMoneyAndRefillCountdown()
     {
-        TestPlayer.ToMap(() => { GameData.CoinCount = 123; GameData.CashCount = 45; GameData.HaveStar = 6; });
+        TestPlayer.ToMap(() => { GameData.CoinCount = 123; GameData.CashCount = 45; GameData.HaveStar = 6; GameData.LevelStars[0] = 2; });
         Transform buttons = TestPlayer.Find(Map).transform;
+        Assert.Equal("levelBtn_2", TestPlayer.Get<UnityEngine.UI.Image>(Map + "LevelBtn_1").sprite.name);
         Assert.Equal(180, buttons.Cast<Transform>().Count(t => t.name.StartsWith("LevelBtn_")));
         Assert.NotNull(TestPlayer.Find(Map + "LevelBtn_1/NUMBER"));
         Assert.Null(TestPlayer.Find(Map + "LevelBtn_2/NUMBER"));

@@ -13,6 +13,9 @@ public class RoundTests
         RoundDriver.Start(3);
         GameSceneController game = RoundDriver.Game;
         Assert.Equal(1, game.m_CustomerCount);
+        int ordered = game._GuestsInGame[RoundDriver.FirstGuest()].GetComponent<GuestController>().RAMENTYPE;
+        Assert.Equal("rslm" + GameData.RamenIMGNum(ordered) + "_10" + ordered.ToString("00"),
+            TestPlayer.Get<Image>(RoundDriver.GuestPath(RoundDriver.FirstGuest()) + "/Food/ramen").sprite.name);
         RoundDriver.Serve(RoundDriver.FirstGuest());
         int first = game.m_score;
         Assert.True(first >= 12);
