@@ -33,6 +33,11 @@ public class CompletePanelController : MonoBehaviour {
 	public GameObject TutorialPan;
 
 	void Start () {
+		// InitCompleteDlg may already have run this before the panel's first frame; Unity's own
+		// call after that must not hide the stars it has just shown.
+		if (_LevelIMG != null) {
+			return;
+		}
 		if (GetComponent<AudioSource> () == null) {
 			gameObject.AddComponent<AudioSource> ();
 		}
@@ -122,7 +127,7 @@ public class CompletePanelController : MonoBehaviour {
 
 	public void InitCompleteDlg(int starcount,int score){
 		// Lets this run before Start has had its frame, so the Find lookups and button wiring
-		// exist before they are used below.
+		// exist before they are used below; Start then does nothing when Unity calls it.
 		if (_LevelIMG == null) {
 			Start ();
 		}

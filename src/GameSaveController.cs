@@ -70,7 +70,8 @@ public class GameSaveController : MonoBehaviour {
 			IFormatter formatter = new BinaryFormatter();
 			// The binder restricts deserialization to the save type and its field types.
 			formatter.Binder = new GameSaveBinder();
-			Stream stream = new FileStream(PersistentDataPath + "/gamedata",FileMode.Open,FileAccess.Read);
+			// Read whole, so a file that fails to deserialize leaves no handle open.
+			Stream stream = new MemoryStream(File.ReadAllBytes(PersistentDataPath + "/gamedata"));
 			
 			GameSavedata data = new GameSavedata();
 			// The "as" cast yields null for any other root type, and the assignments below would

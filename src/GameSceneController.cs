@@ -1458,7 +1458,7 @@ public class GameSceneController: MonoBehaviour
 		cc.transform.SetParent (transform);
 
 		cc.AddComponent<Animation> ();
-		Vector3 Pbegin = tutorialSnackBtn.transform.position;
+		Vector3 Pbegin = tutorialSnackBtn.transform.position - transform.position;
 		Vector3 Ptarget = GuestPosition [index] + Guest_Parent.transform.position - transform.position;
 		GameData.AddAnimationMoveANDScale (cc, Pbegin, Ptarget, new Vector3 (1, 1, 1),new Vector3 (0.2f, 0.2f, 0.2f));
 
@@ -1561,10 +1561,10 @@ public class GameSceneController: MonoBehaviour
 	
 	IEnumerator ProgressBar (GameObject instance)
 	{
-		// Each step waits n seconds on top of the earlier ones, so the delays add up to far more
-		// than 2.5 s. The null check covers the bar being destroyed at 2.5 s.
+		// Each step waits 0.1 s, so the bar fills in the 2 s the delivery takes. The null check
+		// covers the bar being destroyed at 2.5 s.
 		for (float n = 0.0f; n <= 1.0f; n+=0.05f) {
-			yield return new WaitForSeconds (n);
+			yield return new WaitForSeconds (0.1f);
 			if (instance != null) {
 				instance.transform.GetChild (0).GetComponent<Image> ().fillAmount = n;
 			}
@@ -1608,7 +1608,6 @@ public class GameSceneController: MonoBehaviour
 			_Source.rolloffMode = AudioRolloffMode.Custom;
 			_Source.spread = 360;
 			_Source.maxDistance = 60f*60f;
-			GetStars[0].transform.GetChild(1).gameObject.AddComponent<AudioSource>();
 			GetStars[0].transform.GetChild(1).gameObject.GetComponent<AudioSource>().enabled = GameData.SoundFlag;
 			GetStars[0].transform.GetChild(1).gameObject.GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("sound/audio_task_progress");
 			GetStars[0].transform.GetChild(1).gameObject.GetComponent<AudioSource>().Play();
@@ -1626,7 +1625,6 @@ public class GameSceneController: MonoBehaviour
 			_Source.rolloffMode = AudioRolloffMode.Custom;
 			_Source.spread = 360;
 			_Source.maxDistance = 60f*60f;
-			GetStars[1].transform.GetChild(1).gameObject.AddComponent<AudioSource>();
 			GetStars[1].transform.GetChild(1).gameObject.GetComponent<AudioSource>().enabled = GameData.SoundFlag;
 			GetStars[1].transform.GetChild(1).gameObject.GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("sound/audio_task_progress");
 			GetStars[1].transform.GetChild(1).gameObject.GetComponent<AudioSource>().Play();
@@ -1643,7 +1641,6 @@ public class GameSceneController: MonoBehaviour
 			_Source.rolloffMode = AudioRolloffMode.Custom;
 			_Source.spread = 360;
 			_Source.maxDistance = 60f*60f;
-			GetStars[2].transform.GetChild(1).gameObject.AddComponent<AudioSource>();
 			GetStars[2].transform.GetChild(1).gameObject.GetComponent<AudioSource>().enabled = GameData.SoundFlag;
 			GetStars[2].transform.GetChild(1).gameObject.GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("sound/audio_task_progress");
 			GetStars[2].transform.GetChild(1).gameObject.GetComponent<AudioSource>().Play();
@@ -1729,8 +1726,9 @@ public class GameSceneController: MonoBehaviour
 		for (int i = 0; i<_count; i++) {
 			DestroyImmediate (Bowl.transform.GetChild (0).gameObject);
 		}
-		// Throwing the bowl away also cancels cooking. The pending SearchRamenCompleteFlag then
-		// sees SoupBtnClickFlag false and leaves the bowl empty.
+		// Throwing the bowl away also cancels cooking and its pending SearchRamenCompleteFlag, so
+		// it cannot finish a soup started after this.
+		CancelInvoke ("SearchRamenCompleteFlag");
 		m_currentFoodList.Clear ();
 		m_RamenCompleteFlag = false;
 		SoupBtnClickFlag = false;

@@ -163,6 +163,8 @@ public class GuestController : MonoBehaviour, IPointerClickHandler
             
             GetTotalScore();
             GameController.SetCustomerScore(TotalScore);
+            // Collected once: a tap in the second before the guest goes adds and releases nothing.
+            eatFlag = false;
             this.Invoke("ReleaseGuest", 0.6f);
             Destroy(this.gameObject, 1.0f);
 

@@ -311,9 +311,9 @@ public class LevelSceneController : MonoBehaviour,IDragHandler, IEndDragHandler
 					bg.GetComponent<Image>().SetNativeSize();
 					bg.GetComponent<RectTransform>().localScale = new Vector3(1.0f, 1.0f, 1.0f);
 					bg.transform.SetParent(m_Parent.transform);
-					// The button was just added last, so its sibling index minus one puts the
-					// background right before it.
-					bg.transform.SetSiblingIndex(go.transform.GetSiblingIndex()-1);
+					// The background was just added last, after the button; taking the button's
+					// sibling index puts it right before the button.
+					bg.transform.SetSiblingIndex(go.transform.GetSiblingIndex());
 					bg.GetComponent<RectTransform>().localPosition = new Vector3(GameData.LevelBtnPos[i].x-cRect.width/2.0f,GameData.LevelBtnPos[i].y-cRect.height/2,0.0f);
 					AddLevelBtnBgAnim(bg);
 				}
@@ -484,8 +484,9 @@ public class LevelSceneController : MonoBehaviour,IDragHandler, IEndDragHandler
 	/// Plays the popup complete.
 	/// </summary>
 	void PlayBtnClick(){
-		// A level costs 3 energy; with fewer the click does nothing.
-		if (GameData.PowerCount < 3) {
+		// A level costs 3 energy; with fewer, or with the round already on its way, the click
+		// does nothing.
+		if (GameData.PowerCount < 3 || IsInvoking ("NextScene")) {
 			return;
 		}
 		// At the cap the timer is not running, so it starts from now; otherwise the first refill

@@ -109,15 +109,15 @@ public class PausePanelController : MonoBehaviour
     void OnRetryBtnClick()
     {
         SDKManager.GetInstance().AdShowRequest_Unity(2, (int)SDKManager.ADNetType.Unity, string.Empty);
-        // A retry costs 3 power and is saved at once, before the scene changes.
-        GameData.PowerCount -= 3;
-        GameDataSave();
-        // With 3 or less power left, the player goes back to level select instead of replaying.
-        if (GameData.PowerCount <= 3)
+        // With less than 3 power, the player goes back to level select instead of replaying.
+        if (GameData.PowerCount < 3)
         {
             Application.LoadLevel("LevelScene");
         }
         else {
+            // A retry costs 3 power and is saved at once, before the scene changes.
+            GameData.PowerCount -= 3;
+            GameDataSave();
             Application.LoadLevel("GameScene");
         }
     }

@@ -1,5 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections.Generic;
+using System.Linq;
 
 public class TelephoneDlgController : MonoBehaviour
 {
@@ -18,6 +20,8 @@ public class TelephoneDlgController : MonoBehaviour
     Text CarryText;
 
     int m_totalcost;
+    // The totals of free orders whose charge is still on its way, oldest first.
+    Queue<int> m_pendingcosts = new Queue<int>();
     int m_carrycount;
 
     int _CarryCount;
@@ -77,9 +81,9 @@ public class TelephoneDlgController : MonoBehaviour
         if (T_title == null)
             Start();
 
-        // Always removes child 0, so the current first child is cleared each pass while the count
-        // is read again.
-        for (int i = 0; i < HaveCoin.transform.childCount; i++)
+        // The count is read once and child 0 is removed each pass, so every old number goes.
+        int coinCount = HaveCoin.transform.childCount;
+        for (int i = 0; i < coinCount; i++)
         {
             DestroyImmediate(HaveCoin.transform.GetChild(0).gameObject);
         }
@@ -232,9 +236,9 @@ public class TelephoneDlgController : MonoBehaviour
                 continue;
             m_totalcost += GameData.FoodCost[i].m_Supply;
         }
-        // The order is refused if the total is more than the player's coins; equal coins are
-        // enough.
-        if (m_totalcost > GameController.m_score)
+        // The order is refused if the total and the free orders not yet charged come to more
+        // than the player's coins; equal coins are enough.
+        if (m_totalcost + m_pendingcosts.Sum() > GameController.m_score)
         {
             _script.GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("sound/dao_la_ji");
             _script.GetComponent<AudioSource>().Play();
@@ -250,9 +254,10 @@ public class TelephoneDlgController : MonoBehaviour
             GameController.AddTelePhonePogress(i);
         }
 
-        // Coins are taken in BuyFood two seconds later, using the m_totalcost kept from this call,
-        // and the selection flags stay set until then.
-        Invoke("BuyFood", 2f);
+        // Coins are taken in BuyPendingFood two seconds later, from this order's total kept in
+        // m_pendingcosts, and the selection flags stay set until then.
+        m_pendingcosts.Enqueue(m_totalcost);
+        Invoke("BuyPendingFood", 2f);
 
         // The count is cleared now so the dialog shows no picks while the charge is still pending.
         m_carrycount = 0;
@@ -298,7 +303,7 @@ public class TelephoneDlgController : MonoBehaviour
         }
         // Express adds a fixed 25 coins, e.g. items of 10 and 15 need 50 coins.
         m_totalcost += 25;
-        if (m_totalcost > GameController.m_score)
+        if (m_totalcost + m_pendingcosts.Sum() > GameController.m_score)
         {
             _script.GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("sound/dao_la_ji");
             _script.GetComponent<AudioSource>().Play();
@@ -352,5 +357,11 @@ public class TelephoneDlgController : MonoBehaviour
         m_carrycount = 0;
         CarryText.text = m_carrycount.ToString() + "/" + _CarryCount.ToString();
         GameController.ViewCoinExp();
+    }
+
+    void BuyPendingFood()
+    {
+        m_totalcost = m_pendingcosts.Dequeue();
+        BuyFood();
     }
 }

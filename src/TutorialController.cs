@@ -608,7 +608,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             GuidArrowMoveAnimation();
             AddMaskChild();
             MaskImage.transform.GetChild(0).GetComponent<Image>().color = new Color(1, 1, 1, 0);
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[19];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[17];
         }
     }
 	

@@ -57,7 +57,7 @@ public class MapTests
 
         GameData.PowerCount = 24;
         TestPlayer.Run("click " + Map + "LevelBtn_1");
-        Assert.Contains("[scene] GameScene", TestPlayer.Run("click Canvas/StartLevelPanel/Content/StartBtn", "wait 1.5"));
+        Assert.Contains("[scene] GameScene", TestPlayer.Run("click Canvas/StartLevelPanel/Content/StartBtn", "click Canvas/StartLevelPanel/Content/StartBtn", "wait 1.5"));
         Assert.Equal(21, GameData.PowerCount);
         Assert.Equal(1, GameData.LevelIndex);
     }

@@ -40,15 +40,17 @@ public static class RoundDriver
 
     public static string GuestPath(int slot) => Panel + "/Guest_Parent/" + Game._GuestsInGame[slot].name;
 
-    /// <summary>Cooks and serves the guest in the slot its ramen and drink, then collects its coins.</summary>
-    public static void Serve(int slot)
+    /// <summary>Cooks and serves the guest in the slot its ramen and drink, then collects its coins
+    /// with as many taps.</summary>
+    public static void Serve(int slot, int collectTaps = 1)
     {
         GuestController guest = Game._GuestsInGame[slot].GetComponent<GuestController>();
         string path = "click " + Panel + "/Guest_Parent/#" + guest.transform.GetSiblingIndex();
         Cook(guest.RAMENTYPE);
         TestPlayer.Run(path, "wait 3");
         if (guest.DRINKTYPE > 0) TestPlayer.Run("click " + Bench + "Benchtable/Food_1" + (7 + guest.DRINKTYPE).ToString("00"), path, "wait 0.5");
-        TestPlayer.Run(path, "wait 1.2");
+        for (int tap = 0; tap < collectTaps; tap++) TestPlayer.Run(path);
+        TestPlayer.Run("wait 1.2");
     }
 
     public static int FirstGuest() => Array.FindIndex(Game._GuestsInGame, g => g != null);

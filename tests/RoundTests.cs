@@ -48,6 +48,11 @@ public class RoundTests
         Assert.False(TestPlayer.Active(Panel + "/TutorialPanel"));
         TestPlayer.Run("click " + noodles);
         Assert.Equal(13, TestPlayer.Find(noodles).GetComponent<FoodBtnScript>().FoodCount);
+
+        // A bowl thrown away mid-cook takes its cooking along: the next bowl cooks in full.
+        TestPlayer.Run("click " + RoundDriver.Bench + "Benchtable/soup_yellow", "wait 0.5", "click " + RoundDriver.Bench + "Bucket");
+        RoundDriver.Cook(RoundDriver.Game.m_ramenList[0]);
+        Assert.True(RoundDriver.Game.m_RamenCompleteFlag && RoundDriver.Game.m_RamenCompleteIndex == 0);
     }
 
     [Fact]
@@ -114,9 +119,18 @@ public class TelephoneTests
         Assert.Equal(30, noodles.FoodCount);
         Assert.Equal(24, game.m_score);
 
-        game.m_score = 35;
-        TestPlayer.Run("click " + RoundDriver.Bench + "market_phone", "click " + Phone + "Dlg/ContentPanel/Food_Btn_1", "click " + Phone + "ExpressBtn");
+        // A free order's coming charge counts against an express order placed meanwhile, and each
+        // order is charged its own total.
+        game.m_score = 44;
+        string order = "click " + RoundDriver.Bench + "market_phone", pick = "click " + Phone + "Dlg/ContentPanel/Food_Btn_1";
+        TestPlayer.Run(order, pick, "click " + Phone + "FreeBtn", order, pick, "click " + Phone + "ExpressBtn");
+        Assert.Equal(44, game.m_score);
+        game.m_score = 45;
+        TestPlayer.Run("click " + Phone + "ExpressBtn");
         Assert.Equal(45, noodles.FoodCount);
+        Assert.Equal(10, game.m_score);
+        TestPlayer.Run("wait 2.2");
+        Assert.Equal(60, noodles.FoodCount);
         Assert.Equal(0, game.m_score);
     }
 }
@@ -141,11 +155,17 @@ public class PauseAndResultTests
         Assert.True(RoundDriver.Game.StartFlag);
         Assert.False(TestPlayer.Active(RoundDriver.Panel + "/PausePanel"));
 
-        int energy = GameData.PowerCount;
+        // Under 3 energy a retry goes back to the map uncharged; with 3 or more it replays.
+        GameData.PowerCount = 2;
+        TestPlayer.Run("click " + RoundDriver.Panel + "/TopPanel/pauseBtn");
+        Assert.Contains("[scene] LevelScene", TestPlayer.Run("click " + Pause + "RetryBtn"));
+        Assert.Equal(2, GameData.PowerCount);
+        GameData.PowerCount = 8;
+        TestPlayer.Run("click Canvas/MainPanel/ScrollView/Scrollect/LevelBtnParent/LevelBtn_3", "click Canvas/StartLevelPanel/Content/StartBtn", "wait 1.2");
         TestPlayer.Run("click " + RoundDriver.Panel + "/TopPanel/pauseBtn");
         string log = TestPlayer.Run("click " + Pause + "RetryBtn");
         Assert.True(log.Contains("[scene] GameScene"), log);
-        Assert.Equal(energy - 3, GameData.PowerCount);
+        Assert.Equal(2, GameData.PowerCount);
         TestPlayer.Run("click " + RoundDriver.Panel + "/TopPanel/pauseBtn");
         Assert.Contains("[scene] LevelScene", TestPlayer.Run("click " + Pause + "MenuBtn"));
     }
@@ -165,6 +185,11 @@ public class PauseAndResultTests
         Assert.NotNull(TestPlayer.Find(Result + "Level_Num/NUMBER"));
         Assert.Equal(GameData.LevelScoreNumber[2].ToString().Length, TestPlayer.Find(Result + "ScoreIMG_num/NUMBER").transform.childCount);
         Assert.True(TestPlayer.Active(Result + "achievementBtn/Badge"));
+        // Shown before its first frame, as Unity may leave the panel, it keeps its stars after.
+        GameObject fresh = Object.Instantiate(TestPlayer.Find(RoundDriver.Panel + "/CompletePanel"), TestPlayer.Find(RoundDriver.Panel).transform);
+        fresh.GetComponent<CompletePanelController>().InitCompleteDlg(3, 0);
+        TestPlayer.Run("wait 0.1");
+        Assert.True(fresh.transform.Find("Dlg/Close_star_3").gameObject.activeSelf);
 
         Assert.Contains("[scene] LevelScene", TestPlayer.Run("click " + Result + "achievementBtn", "wait 0.2"));
         Assert.True(TestPlayer.Active("Canvas/UpgradePanel/AchievementPan"));
@@ -226,18 +251,19 @@ public class RoundMendsTests
         Assert.True(System.IO.File.Exists(save));
     }
 
-    static int FirstGuestScore(int fortuneCat)
+    static int FirstGuestScore(int fortuneCat, int collectTaps = 1)
     {
         RoundDriver.Start(3, () => GameData.KitchenUpgrade[3] = fortuneCat);
-        RoundDriver.Serve(RoundDriver.FirstGuest());
+        RoundDriver.Serve(RoundDriver.FirstGuest(), collectTaps);
         return RoundDriver.Game.m_score;
     }
 
     [Fact]
-    public void TheFortuneCatAddsItsBonusToAServedGuestsScore()
+    public void AServedGuestPaysOnceWithTheFortuneCatsBonus()
     {
         int plain = FirstGuestScore(0);
         Assert.Equal(plain + GameData.KitUpgradeList[3][1].m_GiveNow, FirstGuestScore(1));
+        Assert.Equal(plain, FirstGuestScore(0, collectTaps: 2));
     }
 
     [Fact]
@@ -282,7 +308,7 @@ public class RoundLaterTutorialTests
         RoundDriver.Start(3, () => { GameData.TutorialText.Remove("UseSnack"); GameData.KitchenUpgrade[4] = 1; });
         GuestController guest = RoundDriver.Game._GuestsInGame[RoundDriver.FirstGuest()].GetComponent<GuestController>();
         TestPlayer.Run("wait 42");
-        Assert.Equal(Yindao[19], GuideText);
+        Assert.Equal(Yindao[17], GuideText);
         Assert.False(RoundDriver.Game.StartFlag);
         int hearts = guest.HEARTCOUNT;
         TestPlayer.Run("click " + Tut + "/MaskParent/MaskImage/#0");

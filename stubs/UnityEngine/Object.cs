@@ -213,6 +213,8 @@ namespace UnityEngine
             return StartCoroutine(routine);
         }
         public void Invoke(string methodName, float time) => Engine.Invokes.Add(new Engine.PendingInvoke { Target = this, Method = methodName, Time = Time.time + time });
+        public bool IsInvoking(string methodName) => Engine.Invokes.Any(i => i.Target == this && i.Method == methodName);
+        public void CancelInvoke(string methodName) => Engine.Invokes.RemoveAll(i => i.Target == this && i.Method == methodName);
     }
 
     public class Transform : Component, IEnumerable
