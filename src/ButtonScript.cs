@@ -28,7 +28,7 @@ public class ButtonScript: MonoBehaviour,IPointerClickHandler
 		source.enabled = GameData.SoundFlag;
 		
 		
-		source.clip = (AudioClip)Resources.Load<AudioClip>("sound/buttondown");
+		source.clip = Resources.Load<AudioClip>("sound/buttondown");
 	}
 
 	public void OnPointerClick(PointerEventData eventdata)

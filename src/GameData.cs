@@ -430,8 +430,8 @@ static public class GameData {
 	/// </summary>
 	static public Vector3 TransPosition(Vector3 pos){
 		Vector3 newpos = Vector3.zero;
-		newpos.x = ((float)1/(float)Can_Size.x*640)*pos.x;
-		newpos.y = ((float)1/(float)Can_Size.y*1136)*pos.y;
+		newpos.x = (1/Can_Size.x*640)*pos.x;
+		newpos.y = (1/Can_Size.y*1136)*pos.y;
 
 		return newpos;
 	}

@@ -104,7 +104,7 @@ public class GameSceneController: MonoBehaviour
 		// Coin target shown to the player: the level's score goal times 0.3263 (the first-star
 		// fraction) plus one, truncated. For example, a goal of 1000 gives 327.3, so the player
 		// sees "327 Coins".
-		TargetCoinTxt.text = ((int)((float)GameData.LevelScoreNumber [GameData.LevelIndex - 1] * 0.3263f + 1.0f)).ToString () + " Coins";
+		TargetCoinTxt.text = ((int)(GameData.LevelScoreNumber [GameData.LevelIndex - 1] * 0.3263f + 1.0f)).ToString () + " Coins";
 		
 		// Seventeen bench slots. Slots 7 to 9 are drinks and slot 16 is the snack; the others hold
 		// ingredients.
@@ -221,7 +221,7 @@ public class GameSceneController: MonoBehaviour
 		ViewNumber (TimeNum, GameData.S_N_time_num, TimeToString (m_time));
 		
 		// Same formula as the coin text above. It also feeds the goal panel.
-		int targetScore = (int)((float)GameData.LevelScoreNumber [GameData.LevelIndex - 1] * 0.3263f + 1.0f);
+		int targetScore = (int)(GameData.LevelScoreNumber [GameData.LevelIndex - 1] * 0.3263f + 1.0f);
 
 		GoalPanel.transform.GetChild (0).GetComponent<Image> ().sprite = Resources.Load<Sprite> ("Image/Addresources/game_1/goal_" + GameData.LangFileName);
 		GoalPanel.transform.GetChild (1).GetComponent<Text> ().text = GameData.LanguageYindao [GameData.LanguageIndex] [5].RESAIM [0];
@@ -811,7 +811,7 @@ public class GameSceneController: MonoBehaviour
 				TutorialPanel.GetComponent<TutorialController> ().InitTutorialPanel ();
 			}
 	
-			GameObject guest = Instantiate (m_Guest) as GameObject;
+			GameObject guest = Instantiate (m_Guest);
 			guest.transform.SetParent (Guest_Parent.transform);
 			int tmp = 2;
 			// Random.Range with ints excludes the maximum, so this takes 0-8, wraps it by the
@@ -872,7 +872,7 @@ public class GameSceneController: MonoBehaviour
 				if (tmp < 4) {
 				
 					int GuestNumber = UnityEngine.Random.Range (0, 9) % GuestNumberInGame () + 1;
-					GameObject guest = Instantiate (m_Guest) as GameObject;
+					GameObject guest = Instantiate (m_Guest);
 					guest.transform.SetParent (Guest_Parent.transform);
 					guest.GetComponent<RectTransform> ().localPosition = GameData.TransPosition(GuestPosition [tmp]);
 					guest.GetComponent<RectTransform> ().localScale = new Vector3 (0.9f, 0.9f, 0.9f);
@@ -1403,7 +1403,7 @@ public class GameSceneController: MonoBehaviour
 			DestroyImmediate (Bowl.GetComponent<TweenScale> ());
 		}
 		
-		GameObject bb = Instantiate (Bowl) as GameObject;
+		GameObject bb = Instantiate (Bowl);
 		int nn = (GameData.LevelIndex - 1) / 30;
 		// Hides the real bowl during the 0.5 s flight. ReleaseRamenBowl brings it back empty at
 		// the same moment the clone is destroyed.
@@ -1437,7 +1437,7 @@ public class GameSceneController: MonoBehaviour
 	public void GiveDrinkToGuestAnim (int index, int viewIndex)
 	{
 		// index is the 1-based drink number, so drink 1 is slot 7.
-		GameObject cc = Instantiate (FoodBtn [7+index-1]) as GameObject;
+		GameObject cc = Instantiate (FoodBtn [7+index-1]);
 		cc.transform.SetParent (transform);
 
 		int len = cc.transform.childCount;
@@ -1454,7 +1454,7 @@ public class GameSceneController: MonoBehaviour
 
 	public void GiveSnackToGuestAnim(int index){
 		
-		GameObject cc = Instantiate (tutorialSnackBtn) as GameObject;
+		GameObject cc = Instantiate (tutorialSnackBtn);
 		cc.transform.SetParent (transform);
 
 		cc.AddComponent<Animation> ();
@@ -1582,7 +1582,7 @@ public class GameSceneController: MonoBehaviour
 		m_score += TotalScore;
 		// Star bar fill is score over the level's goal. For example, 400 of 1000 gives 0.4, which
 		// passes the first star.
-		StarScore.transform.GetChild (0).GetComponent<Image> ().fillAmount = (float)m_score / (float)GameData.LevelScoreNumber [GameData.LevelIndex - 1];
+		StarScore.transform.GetChild (0).GetComponent<Image> ().fillAmount = (float)m_score / GameData.LevelScoreNumber [GameData.LevelIndex - 1];
 		
 		GetStar ();
 		

@@ -448,7 +448,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             }
             // m_tutBtn must be assigned through TUTBUTTON before this step runs. Its rect size is
             // copied so the copy keeps the original's size under the new parent.
-            GameObject achieAni = GameObject.Instantiate(m_tutBtn) as GameObject;
+            GameObject achieAni = GameObject.Instantiate(m_tutBtn);
             Rect scaleRec1 = m_tutBtn.GetComponent<RectTransform>().rect;
             Vector3 pos1 = MaskImage.GetComponent<RectTransform>().localPosition;
             achieAni.transform.SetParent(MaskImage.transform);
@@ -558,7 +558,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             }
             // The same setup as Achievement: old children are removed and a sized copy of m_tutBtn
             // is placed by the negated mask offset.
-            GameObject achieAni = GameObject.Instantiate(m_tutBtn) as GameObject;
+            GameObject achieAni = GameObject.Instantiate(m_tutBtn);
             Rect scaleRec1 = m_tutBtn.GetComponent<RectTransform>().rect;
             Vector3 pos1 = MaskImage.GetComponent<RectTransform>().localPosition;
             achieAni.transform.SetParent(MaskImage.transform);
@@ -661,7 +661,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
         {
             // The clone copies m_tutBtn, so TUTBUTTON must be set before any step that calls
             // AddMaskChild.
-            GameObject mask = GameObject.Instantiate(m_tutBtn) as GameObject;
+            GameObject mask = GameObject.Instantiate(m_tutBtn);
             Rect scaleRec = m_tutBtn.GetComponent<RectTransform>().rect;
             Vector3 pos = MaskImage.GetComponent<RectTransform>().localPosition;
             mask.transform.SetParent(MaskImage.transform);
