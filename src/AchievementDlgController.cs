@@ -106,19 +106,14 @@ public class AchievementDlgController : MonoBehaviour
 		{
 			case 0:
 				count = GameData.RamenList.Count;
-				upgradeflag = new bool[count];
-				claimflag = new bool[count];
-				// The arrays allocated just above are replaced by the shared GameData arrays, so
-				// the flags are read directly and must hold at least count entries, or the loop
-				// below throws.
+				// The shared GameData arrays are read directly, so they must hold at least count
+				// entries, or the loop below throws.
 				upgradeflag = GameData.UpgradeRamenFlag;
 				claimflag = GameData.ClaimRamenFlag;
 				IMGList = GameData.S_publicramen;
 				break;
 			case 1:
 				count = GameData.DrinkList.Count;
-				upgradeflag = new bool[count];
-				claimflag = new bool[count];
 				upgradeflag = GameData.UpgradeDrinkFlag;
 				claimflag = GameData.ClaimDrinkFlag;
 				IMGList = GameData.S_publicdrink;
@@ -126,8 +121,6 @@ public class AchievementDlgController : MonoBehaviour
 				break;
 			case 2:
 				count = GameData.GuestList.Count;
-				upgradeflag = new bool[count];
-				claimflag = new bool[count];
 				claimflag = GameData.ClaimCustomerFlag;
 				upgradeflag = GameData.UpgradeCustomerFlag;
 				// Only eight guest sprites are loaded, so the guest tab can name at most eight

@@ -287,7 +287,6 @@ public class CompletePanelController : MonoBehaviour {
 
 	private void AchievementCount(){
 		// Level ids are 1-based; lists here use LevelIndex - 1.
-		int NoodleViewcount = GameData.LevelNoodleviewList [GameData.LevelIndex-1].Length;
 		int GetNoddleView0 = GameData.LevelNoodleviewList [GameData.LevelIndex - 1] [0];
 
 		if (!GameData.NewNoodleView (GameData.LanguageYindao [0] [8].RESTASKSRAMENNAME [GetNoddleView0])) {

@@ -73,10 +73,9 @@ public class GameSaveController : MonoBehaviour {
 			// Read whole, so a file that fails to deserialize leaves no handle open.
 			Stream stream = new MemoryStream(File.ReadAllBytes(PersistentDataPath + "/gamedata"));
 			
-			GameSavedata data = new GameSavedata();
 			// The "as" cast yields null for any other root type, and the assignments below would
 			// then throw.
-			data = formatter.Deserialize(stream) as GameSavedata;
+			GameSavedata data = formatter.Deserialize(stream) as GameSavedata;
 			
 			GameData.SoundFlag = data.SoundFlag;
 			GameData.MusicFlag = data.MusicFlag;

@@ -856,7 +856,6 @@ public class GameSceneController: MonoBehaviour
 			float coindTime = 7 - GameData.LevelIndex * 0.05f;
 			if(_deltaT >= coindTime){
 				m_GuestTime = Time.time;
- 				_deltaT = 0;
 				
 				int tmp = UnityEngine.Random.Range(0, 9) % 4;
 				// The random slot search below only ends once a free slot exists. This cap keeps

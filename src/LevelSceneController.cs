@@ -69,9 +69,6 @@ public class LevelSceneController : MonoBehaviour,IDragHandler, IEndDragHandler
 		if (GameData.TestMode) {
 			return;
 		}
-		Vector2 Size = Scrollect.GetComponent<RectTransform>().sizeDelta;
-		Rect r3 = Scrollect.GetComponent<RectTransform>().rect;
-		Vector3 offpos = new Vector3(0.0f, Size.y/2,0.0f) - Scrollect.GetComponent<RectTransform>().localPosition;
 	}
 	public void ViewUpgradeStatues(){
 		if (GameData.AchievementCount <= 0) {
@@ -446,7 +443,6 @@ public class LevelSceneController : MonoBehaviour,IDragHandler, IEndDragHandler
 		}
 
 		GameData.ScaleAnimation (StartLevelPanel.transform.GetChild (0).gameObject, 0.3f, 0.6f, 1.0f);
-		Vector3 m_TopPos = TopCoinPanel.transform.localPosition;
 		if(TopCoinPanel.GetComponent<Animator>() == null){
 			TopCoinPanel.AddComponent<Animator>();
 		}

@@ -234,7 +234,6 @@ public class LoadingSceneController : MonoBehaviour {
             if (m_line[i].Trim() == string.Empty) continue;
             string[] m_temp = m_line[i].Trim().Split(' ');
             // The id is taken from the last space-separated field of each line.
-            string m_hexid = m_temp[m_temp.Length - 1];
             GameData.NewnoodleViewList.Add(GameData.HexToInt(m_temp[m_temp.Length - 1]));
         }
     }
@@ -243,7 +242,6 @@ public class LoadingSceneController : MonoBehaviour {
     private void LevelScoreNumber() {
         TextAsset m_text = Resources.Load<TextAsset>("Data/LevelScore");
         string[] m_lines = m_text.text.Split('\n');
-        int m_linecount = m_lines.Length;
 
         // Reads exactly 180 lines with no header skipped. A LevelScore file shorter than 180 lines
         // throws IndexOutOfRange.
@@ -253,7 +251,6 @@ public class LoadingSceneController : MonoBehaviour {
             }
 
             string[] m_x = m_lines[i].Trim().Split(' ');
-            string m_hex = m_x[m_x.Length - 1];
             // Only the last space-separated field of a line is used. The entry index is the line
             // index, so blank lines leave gaps in the array instead of shifting later entries up.
             GameData.LevelScoreNumber[i] = GameData.HexToInt(m_x[m_x.Length - 1]);
@@ -567,7 +564,6 @@ public class LoadingSceneController : MonoBehaviour {
             // as that column.
             string[] m_ramen = lines[i].Trim().Split('\t')[1].Split(' ');
             GameData.LevelNoodleviewList[i - 1] = new int[m_ramen.Length];
-            List<int> m_ramenList = new List<int>();
 
             for (int j = 0; j < m_ramen.Length; j++) {
                 GameData.LevelNoodleviewList[i - 1][j] = GameData.HexToInt(m_ramen[j]);

@@ -663,7 +663,6 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             // AddMaskChild.
             GameObject mask = GameObject.Instantiate(m_tutBtn);
             Rect scaleRec = m_tutBtn.GetComponent<RectTransform>().rect;
-            Vector3 pos = MaskImage.GetComponent<RectTransform>().localPosition;
             mask.transform.SetParent(MaskImage.transform);
             // Children of the clone start hidden. Steps that want the copy shown turn its image
             // alpha to 1 and reactivate the children afterwards.
