@@ -41,7 +41,7 @@ public class AchievementDlgController : MonoBehaviour
 			tabBtnScript.FunctionName = "OnTabBtnClick";
 			tabBtnScript.Parent = gameObject;
 			tabBtnScript.LevelIndex = i;
-			m_TabBtn[i].transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text = GameData.LanguageYindao[GameData.LanguageIndex][7].RESTASKS[i];
+			m_TabBtn[i].transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResTasks].RESTASKS[i];
 
 		}
 
@@ -170,7 +170,7 @@ public class AchievementDlgController : MonoBehaviour
 					unknowimage = "unknownCustomers";
 				}
 
-				obj.transform.Find("Title").GetComponent<UnityEngine.UI.Text>().text = GameData.LanguageYindao[GameData.LanguageIndex][7].RESTASKS[m_TabIndex];
+				obj.transform.Find("Title").GetComponent<UnityEngine.UI.Text>().text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResTasks].RESTASKS[m_TabIndex];
 				obj.transform.Find("Image").GetComponent<UnityEngine.UI.Image>().sprite = GameData.SpriteIndex(GameData.S_collection, unknowimage);
 				obj.transform.Find("Cash_T").GetComponent<UnityEngine.UI.Text>().text = "xxx";
 				obj.transform.Find("Point_T").GetComponent<UnityEngine.UI.Text>().text = "xxx";
@@ -192,7 +192,7 @@ public class AchievementDlgController : MonoBehaviour
 					obj.transform.Find("Image").GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>(imagename);
 					// Name tables are indexed with i + 1, so entry 0 of each table is never used
 					// for a row.
-					obj.transform.Find("Title").GetComponent<UnityEngine.UI.Text>().text = GameData.LanguageYindao[GameData.LanguageIndex][8].RESTASKSRAMENNAME[i + 1];
+					obj.transform.Find("Title").GetComponent<UnityEngine.UI.Text>().text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResTasksRamen].RESTASKSRAMENNAME[i + 1];
 					obj.transform.Find("Cash_T").GetComponent<UnityEngine.UI.Text>().text = GameData.RamenList[i].RamenCash.ToString();
 					obj.transform.Find("Point_T").GetComponent<UnityEngine.UI.Text>().text = GameData.RamenList[i].RamenPoint.ToString();
 				}
@@ -202,7 +202,7 @@ public class AchievementDlgController : MonoBehaviour
 					// "drink_2011".
 					imagename = "drink_" + (2011 + i);
 					obj.transform.Find("Image").GetComponent<UnityEngine.UI.Image>().sprite = GameData.SpriteIndex(IMGList, imagename);
-					obj.transform.Find("Title").GetComponent<UnityEngine.UI.Text>().text = GameData.LanguageYindao[GameData.LanguageIndex][9].RESTASKSDRINKNAME[i + 1];
+					obj.transform.Find("Title").GetComponent<UnityEngine.UI.Text>().text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResTasksDrinks].RESTASKSDRINKNAME[i + 1];
 					obj.transform.Find("Cash_T").GetComponent<UnityEngine.UI.Text>().text = GameData.DrinkList[i].m_Cash.ToString();
 					obj.transform.Find("Point_T").GetComponent<UnityEngine.UI.Text>().text = GameData.DrinkList[i].m_Coin.ToString();
 				}
@@ -210,7 +210,7 @@ public class AchievementDlgController : MonoBehaviour
 				{
 					imagename = "guest_0" + (i + 1) + "_01";
 					obj.transform.Find("Image").GetComponent<UnityEngine.UI.Image>().sprite = GameData.SpriteIndex(IMGList, imagename);
-					obj.transform.Find("Title").GetComponent<UnityEngine.UI.Text>().text = GameData.LanguageYindao[GameData.LanguageIndex][10].RESTASKSCUSTOMERNAME[i + 1];
+					obj.transform.Find("Title").GetComponent<UnityEngine.UI.Text>().text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResTasksCustomers].RESTASKSCUSTOMERNAME[i + 1];
 					obj.transform.Find("Cash_T").GetComponent<UnityEngine.UI.Text>().text = GameData.GuestList[i].Cash.ToString();
 					obj.transform.Find("Point_T").GetComponent<UnityEngine.UI.Text>().text = GameData.GuestList[i].Point.ToString();
 

@@ -230,9 +230,9 @@ public class CompletePanelController : MonoBehaviour {
 		}
 		// Text index 0 for fewer than three stars, index 1 for three.
 		if (starcount < 3) {
-			Dlg_Text.text = GameData.LanguageYindao [GameData.LanguageIndex] [11].RESCLOSING [0];
+			Dlg_Text.text = GameData.LanguageYindao [GameData.LanguageIndex] [(int)ResIndex.ResClosing].RESCLOSING [0];
 		} else if (starcount >= 3) {
-			Dlg_Text.text = GameData.LanguageYindao [GameData.LanguageIndex] [11].RESCLOSING [1];
+			Dlg_Text.text = GameData.LanguageYindao [GameData.LanguageIndex] [(int)ResIndex.ResClosing].RESCLOSING [1];
 		}
 
 		_ScoreIMG.GetComponent<Image> ().sprite = GameData.SpriteIndex (GameData.S_closing, "score_" + GameData.LangFileName);
@@ -289,8 +289,8 @@ public class CompletePanelController : MonoBehaviour {
 		// Level ids are 1-based; lists here use LevelIndex - 1.
 		int GetNoddleView0 = GameData.LevelNoodleviewList [GameData.LevelIndex - 1] [0];
 
-		if (!GameData.NewNoodleView (GameData.LanguageYindao [0] [8].RESTASKSRAMENNAME [GetNoddleView0])) {
-			GameData.UpgradeRamen.Add (GameData.LanguageYindao [0] [8].RESTASKSRAMENNAME [GetNoddleView0]);
+		if (!GameData.NewNoodleView (GameData.LanguageYindao [0] [(int)ResIndex.ResTasksRamen].RESTASKSRAMENNAME [GetNoddleView0])) {
+			GameData.UpgradeRamen.Add (GameData.LanguageYindao [0] [(int)ResIndex.ResTasksRamen].RESTASKSRAMENNAME [GetNoddleView0]);
 			GameData.AchievementCount += 1;
 			// Ramen ids are 1-based in the flag array, hence - 1.
 			GameData.UpgradeRamenFlag [GetNoddleView0 - 1] = true;

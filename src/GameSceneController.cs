@@ -224,8 +224,8 @@ public class GameSceneController: MonoBehaviour
 		int targetScore = (int)(GameData.LevelScoreNumber [GameData.LevelIndex - 1] * 0.3263f + 1.0f);
 
 		GoalPanel.transform.GetChild (0).GetComponent<Image> ().sprite = Resources.Load<Sprite> ("Image/Addresources/game_1/goal_" + GameData.LangFileName);
-		GoalPanel.transform.GetChild (1).GetComponent<Text> ().text = GameData.LanguageYindao [GameData.LanguageIndex] [5].RESAIM [0];
-		GoalPanel.transform.GetChild (2).GetComponent<Text> ().text = targetScore.ToString () + GameData.LanguageYindao [GameData.LanguageIndex] [5].RESAIM [1];
+		GoalPanel.transform.GetChild (1).GetComponent<Text> ().text = GameData.LanguageYindao [GameData.LanguageIndex] [(int)ResIndex.ResAim].RESAIM [0];
+		GoalPanel.transform.GetChild (2).GetComponent<Text> ().text = targetScore.ToString () + GameData.LanguageYindao [GameData.LanguageIndex] [(int)ResIndex.ResAim].RESAIM [1];
 
 	
 		GetComponent<Animator> ().Play ("GameStartAnim");
@@ -493,7 +493,7 @@ public class GameSceneController: MonoBehaviour
 		CloseBtn.GetComponent<ButtonScript> ().FunctionName = "AddSnackClose";
 		
 		GameObject BuysnackBtn = SnackBuyPan.transform.Find ("BuysnackBtn").gameObject;
-		BuysnackBtn.transform.Find("Refill").GetComponent<Text>().text = GameData.LanguageYindao [GameData.LanguageIndex] [6].RESREFILL;
+		BuysnackBtn.transform.Find("Refill").GetComponent<Text>().text = GameData.LanguageYindao [GameData.LanguageIndex] [(int)ResIndex.ResRefill].RESREFILL;
 		if (BuysnackBtn.GetComponent<ButtonScript> () == null) {
 			BuysnackBtn.AddComponent<ButtonScript> ();
 		}

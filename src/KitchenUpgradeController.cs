@@ -94,9 +94,9 @@ public class KitchenUpgradeController : MonoBehaviour
         // KitUpgradeList[index].
         KitUpgrade temp = GameData.KitUpgradeList[index][GameData.KitchenUpgrade[index]];
         //内置标题
-        m_content[index].transform.Find("Title").GetComponent<Text>().text = GameData.LanguageYindao[GameData.LanguageIndex][3].RESMARKETUPGRADENAME[index];
+        m_content[index].transform.Find("Title").GetComponent<Text>().text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResMarketUpgrades].RESMARKETUPGRADENAME[index];
         //内置描述
-        m_content[index].transform.Find("explain").GetComponent<Text>().text = GameData.LanguageYindao[GameData.LanguageIndex][3].RESMARKETUPGRADEINTO[index];
+        m_content[index].transform.Find("explain").GetComponent<Text>().text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResMarketUpgrades].RESMARKETUPGRADEINTO[index];
         if (index == 4)//对讲机升级
         {
             m_content[index].transform.Find("upgrade").Find("point_upgrade").GetComponent<Image>().sprite = GameData.SpriteIndex(GameData.S_public1, "upgrade_heart");

@@ -367,7 +367,7 @@ public class LevelSceneController : MonoBehaviour,IDragHandler, IEndDragHandler
 		GameObject content = StartLevelPanel.transform.GetChild(0).gameObject;
 		StartLevelPanel.SetActive(true);
 		content.transform.Find("Level_").GetComponent<Image> ().sprite = GameData.SpriteIndex(GameData.S_checked,"play_level_" + GameData.LangFileName);
-		content.transform.Find("Next_target").GetComponent<Text> ().text = GameData.LanguageYindao [GameData.LanguageIndex][1].RESCHECK;
+		content.transform.Find("Next_target").GetComponent<Text> ().text = GameData.LanguageYindao [GameData.LanguageIndex][(int)ResIndex.ResChecked].RESCHECK;
 		content.transform.Find ("StartBtn").Find ("start_IMG").GetComponent<Image> ().sprite = GameData.SpriteIndex (GameData.S_checked, "play_play_" + GameData.LangFileName);
         for (int i=0; i < 3; ++i) {
 			GameObject go = content.transform.Find("GetStarIMG_" + (i+1).ToString()).gameObject;
@@ -438,7 +438,7 @@ public class LevelSceneController : MonoBehaviour,IDragHandler, IEndDragHandler
 			go.transform.SetParent (Content);
             go.GetComponent<Image>().sprite = Resources.Load<Sprite>(RamenName);
 			go.GetComponent<RectTransform> ().localScale = new Vector3 (1.0f, 1.0f, 1.0f);
-            if (GameData.NewNoodleView(GameData.LanguageYindao[0][8].RESTASKSRAMENNAME[ramenrarity]))
+            if (GameData.NewNoodleView(GameData.LanguageYindao[0][(int)ResIndex.ResTasksRamen].RESTASKSRAMENNAME[ramenrarity]))
 				go.transform.GetChild (0).gameObject.SetActive (false);
 		}
 
@@ -559,11 +559,11 @@ public class LevelSceneController : MonoBehaviour,IDragHandler, IEndDragHandler
 		
 		if(GameData.LockClickFlag){
 			m_SoEasy.GetComponent<Image>().sprite = GameData.SpriteIndex(GameData.S_lockpoup,"congratulations_" + GameData.LangFileName);
-			Explain.text = GameData.LanguageYindao [GameData.LanguageIndex][14].RESLOCKNAME [0];
+			Explain.text = GameData.LanguageYindao [GameData.LanguageIndex][(int)ResIndex.ResLock].RESLOCKNAME [0];
 		}else{
 			m_SoEasy.GetComponent<Image>().sprite = GameData.SpriteIndex(GameData.S_lockpoup,"so_easy_" + GameData.LangFileName);
 			// The lock text index is offset by one because entry 0 is the congratulations text.
-			Explain.text = GameData.LanguageYindao[GameData.LanguageIndex][14].RESLOCKNAME[index+1];
+			Explain.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResLock].RESLOCKNAME[index+1];
 		}
 		if (m_OkBtn.GetComponent<ButtonScript>() == null) {
 			m_OkBtn.AddComponent<ButtonScript>();

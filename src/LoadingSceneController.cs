@@ -293,8 +293,8 @@ public class LoadingSceneController : MonoBehaviour {
                 if (m_temp[0].Contains("ResYindao")) {
 
                     string[] i_m_return = ReturnLine(m_temp, string.Empty);
-                    GameData.LanguageYindao[i][0] = new LanguageRes();
-                    GameData.LanguageYindao[i][0].RESYINDAO = i_m_return;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResYindao] = new LanguageRes();
+                    GameData.LanguageYindao[i][(int)ResIndex.ResYindao].RESYINDAO = i_m_return;
                     continue;
                 }
                 if (m_temp[0].Contains("ResChecked")) {
@@ -302,131 +302,131 @@ public class LoadingSceneController : MonoBehaviour {
                     // A one-value entry is read from the text between the first pair of quotes
                     // after '='. For example, key = "OK" gives OK.
                     string temp = m_temp[1].Trim().Split('=')[1].Split('\"')[1];
-                    GameData.LanguageYindao[i][1] = new LanguageRes();
-                    GameData.LanguageYindao[i][1].RESCHECK = temp;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResChecked] = new LanguageRes();
+                    GameData.LanguageYindao[i][(int)ResIndex.ResChecked].RESCHECK = temp;
                     continue;
                 }
                 if (m_temp[0].Contains("ResUpgrade")) {
 
                     string m_title = m_temp[1].Trim().Split('=')[1].Split('\"')[1];
-                    GameData.LanguageYindao[i][2] = new LanguageRes();
-                    GameData.LanguageYindao[i][2].RESUPGRADETITLE = m_title;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResUpgrade] = new LanguageRes();
+                    GameData.LanguageYindao[i][(int)ResIndex.ResUpgrade].RESUPGRADETITLE = m_title;
 
                     string[] m_intro = ReturnLine(m_temp, "intro");
-                    GameData.LanguageYindao[i][2].RESUPGRADEINTRO = m_intro;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResUpgrade].RESUPGRADEINTRO = m_intro;
 
                     string[] m_explain = ReturnLine(m_temp, "explain");
-                    GameData.LanguageYindao[i][2].RESUPGRADEEXPLAIN = m_explain;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResUpgrade].RESUPGRADEEXPLAIN = m_explain;
                     continue;
                 }
                 if (m_temp[0].Contains("ResMarketUpgrades")) {
 
-                    GameData.LanguageYindao[i][3] = new LanguageRes();
+                    GameData.LanguageYindao[i][(int)ResIndex.ResMarketUpgrades] = new LanguageRes();
 
                     string[] m_upgradename = ReturnLine(m_temp, "upgradeName");
-                    GameData.LanguageYindao[i][3].RESMARKETUPGRADENAME = m_upgradename;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResMarketUpgrades].RESMARKETUPGRADENAME = m_upgradename;
 
                     string[] m_upgradeintro = ReturnLine(m_temp, "intro");
-                    GameData.LanguageYindao[i][3].RESMARKETUPGRADEINTO = m_upgradeintro;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResMarketUpgrades].RESMARKETUPGRADEINTO = m_upgradeintro;
 
                     continue;
                 }
                 if (m_temp[0].Contains("ResHints")) {
-                    GameData.LanguageYindao[i][4] = new LanguageRes();
+                    GameData.LanguageYindao[i][(int)ResIndex.ResHints] = new LanguageRes();
 
                     string[] m_hint = ReturnLine(m_temp, string.Empty);
-                    GameData.LanguageYindao[i][4].RESHINT = m_hint;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResHints].RESHINT = m_hint;
                     continue;
                 }
                 if (m_temp[0].Contains("ResAim")) {
 
-                    GameData.LanguageYindao[i][5] = new LanguageRes();
+                    GameData.LanguageYindao[i][(int)ResIndex.ResAim] = new LanguageRes();
                     string[] m_aim = ReturnLine(m_temp, string.Empty);
-                    GameData.LanguageYindao[i][5].RESAIM = m_aim;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResAim].RESAIM = m_aim;
                     continue;
                 }
                 if (m_temp[0].Contains("ResRefill")) {
-                    GameData.LanguageYindao[i][6] = new LanguageRes();
+                    GameData.LanguageYindao[i][(int)ResIndex.ResRefill] = new LanguageRes();
                     string m_refill = m_temp[1].Trim().Split('=')[1].Split('\"')[1];
-                    GameData.LanguageYindao[i][6].RESREFILL = m_refill;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResRefill].RESREFILL = m_refill;
                     continue;
                 }
                 if (m_temp[0].Contains("ResTasksRamen")) {
-                    GameData.LanguageYindao[i][8] = new LanguageRes();
+                    GameData.LanguageYindao[i][(int)ResIndex.ResTasksRamen] = new LanguageRes();
                     string[] m_rn = ReturnLine(m_temp, string.Empty);
-                    GameData.LanguageYindao[i][8].RESTASKSRAMENNAME= m_rn;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResTasksRamen].RESTASKSRAMENNAME= m_rn;
                     continue;
                 }
                 if (m_temp[0].Contains("ResTasksDrinks")) {
-                    GameData.LanguageYindao[i][9] = new LanguageRes();
+                    GameData.LanguageYindao[i][(int)ResIndex.ResTasksDrinks] = new LanguageRes();
                     string[] m_rd = ReturnLine(m_temp, string.Empty);
-                    GameData.LanguageYindao[i][9].RESTASKSDRINKNAME = m_rd;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResTasksDrinks].RESTASKSDRINKNAME = m_rd;
                     continue;
                 }
                 if (m_temp[0].Contains("ResTasksCustomers")) {
-                    GameData.LanguageYindao[i][10] = new LanguageRes();
+                    GameData.LanguageYindao[i][(int)ResIndex.ResTasksCustomers] = new LanguageRes();
                     string[] m_cn = ReturnLine(m_temp, string.Empty);
-                    GameData.LanguageYindao[i][10].RESTASKSCUSTOMERNAME = m_cn;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResTasksCustomers].RESTASKSCUSTOMERNAME = m_cn;
                     continue;
                 }
                 // Must stay after the ResTasksRamen, ResTasksDrinks and ResTasksCustomers checks,
                 // because Contains("ResTasks") also matches those headers and would put them in
-                // slot 7.
+                // the ResTasks slot.
                 if (m_temp[0].Contains("ResTasks")) {
-                    GameData.LanguageYindao[i][7] = new LanguageRes();
+                    GameData.LanguageYindao[i][(int)ResIndex.ResTasks] = new LanguageRes();
                     string[] m_task = ReturnLine(m_temp, string.Empty);
-                    GameData.LanguageYindao[i][7].RESTASKS = m_task;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResTasks].RESTASKS = m_task;
                     continue;
                 }
                 if (m_temp[0].Contains("ResClosing")) {
-                    GameData.LanguageYindao[i][11] = new LanguageRes();
+                    GameData.LanguageYindao[i][(int)ResIndex.ResClosing] = new LanguageRes();
                     string[] m_closing = ReturnLine(m_temp, string.Empty);
-                    GameData.LanguageYindao[i][11].RESCLOSING = m_closing;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResClosing].RESCLOSING = m_closing;
                     continue;
                 }
                 // ResStore is a prefix of ResStoreIntroduce, so that header is excluded here and
-                // handled by the next branch in slot 13.
+                // handled by the next branch in its own slot.
                 if (m_temp[0].Contains("ResStore") && !m_temp[0].Contains("ResStoreIntroduce")) {
-                    GameData.LanguageYindao[i][12] = new LanguageRes();
+                    GameData.LanguageYindao[i][(int)ResIndex.ResStore] = new LanguageRes();
 
                     string[] m_title = ReturnLine(m_temp, string.Empty);
-                    GameData.LanguageYindao[i][12].RESSTORENAME = m_title;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResStore].RESSTORENAME = m_title;
 
                     string[] m_cashtitle = ReturnLine(m_temp, "cash");
-                    GameData.LanguageYindao[i][12].RESSTORECASH = m_cashtitle;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResStore].RESSTORECASH = m_cashtitle;
 
                     string[] m_coin = ReturnLine(m_temp, "coin");
-                    GameData.LanguageYindao[i][12].RESSTORECOIN = m_coin;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResStore].RESSTORECOIN = m_coin;
 
                     string[] m_energy = ReturnLine(m_temp, "energy");
-                    GameData.LanguageYindao[i][12].RESSTOREENERGY = m_energy;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResStore].RESSTOREENERGY = m_energy;
 
                     string[] m_label = ReturnLine(m_temp, "label");
-                    GameData.LanguageYindao[i][12].RESSTORELABEL = m_label;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResStore].RESSTORELABEL = m_label;
 
                     continue;
                 }
                 if (m_temp[0].Contains("ResStoreIntroduce")) {
 
-                    GameData.LanguageYindao[i][13] = new LanguageRes();
+                    GameData.LanguageYindao[i][(int)ResIndex.ResStoreIntroduce] = new LanguageRes();
                     string[] m_intro = ReturnLine(m_temp, "cash");
-                    GameData.LanguageYindao[i][13].RESSTOREINTRODUCECASH = m_intro;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResStoreIntroduce].RESSTOREINTRODUCECASH = m_intro;
                     string[] m_coin = ReturnLine(m_temp, "coin");
-                    GameData.LanguageYindao[i][13].RESSTOREINTRODUCECOIN = m_coin;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResStoreIntroduce].RESSTOREINTRODUCECOIN = m_coin;
                     string[] m_energy = ReturnLine(m_temp, "energy");
-                    GameData.LanguageYindao[i][13].RESSTOREINTRODUCEENERGY= m_energy;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResStoreIntroduce].RESSTOREINTRODUCEENERGY= m_energy;
                     continue;
                 }
                 if (m_temp[0].Contains("ResLock")) {
-                    GameData.LanguageYindao[i][14] = new LanguageRes();
+                    GameData.LanguageYindao[i][(int)ResIndex.ResLock] = new LanguageRes();
                     string[] m_lockn = ReturnLine(m_temp, string.Empty);
-                    GameData.LanguageYindao[i][14].RESLOCKNAME = m_lockn;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResLock].RESLOCKNAME = m_lockn;
                     continue;
                 }
                 if (m_temp[0].Contains("ResMoreGame")) {
-                    GameData.LanguageYindao[i][15] = new LanguageRes();
+                    GameData.LanguageYindao[i][(int)ResIndex.ResMoreGame] = new LanguageRes();
                     string[] m_gamen = ReturnLine(m_temp, string.Empty);
-                    GameData.LanguageYindao[i][15].RESMOREGAMENAME = m_gamen;
+                    GameData.LanguageYindao[i][(int)ResIndex.ResMoreGame].RESMOREGAMENAME = m_gamen;
                     continue;
                 }
 

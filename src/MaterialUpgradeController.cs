@@ -61,7 +61,7 @@ public class MaterialUpgradeController : MonoBehaviour
             DestroyImmediate(_Content.transform.GetChild(0).gameObject);
         }
         m_Title.GetComponent<Image>().sprite = GameData.SpriteIndex(GameData.S_upgradefood, titleName);
-        title_explain.text = GameData.LanguageYindao[GameData.LanguageIndex][2].RESUPGRADETITLE;
+        title_explain.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResUpgrade].RESUPGRADETITLE;
         HaveStar.text = GameData.HaveStar.ToString();
         int _Count = GameData.MaterialUpgradeList.Length;
         // Height is 130 per row plus 20 padding, e.g. 40 rows give 5220.
@@ -116,9 +116,9 @@ public class MaterialUpgradeController : MonoBehaviour
     {
         string iconname = "food_on_bowl_" + (102 + index);
         instance.transform.Find("Image").GetComponent<Image>().sprite = GameData.SpriteIndex(GameData.S_gamefood, iconname); 
-        string _childText = GameData.LanguageYindao[GameData.LanguageIndex][2].RESUPGRADEINTRO[index];
+        string _childText = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResUpgrade].RESUPGRADEINTRO[index];
         instance.transform.Find("Title").GetComponent<Text>().text = _childText;
-        instance.transform.Find("explain").GetComponent<Text>().text = GameData.LanguageYindao[GameData.LanguageIndex][2].RESUPGRADEEXPLAIN[index];
+        instance.transform.Find("explain").GetComponent<Text>().text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResUpgrade].RESUPGRADEEXPLAIN[index];
         int star = GameData.MaterialUpgradeList[index];
         // At level 3 the upgrade button is hidden, so a maxed row cannot be clicked again.
         if (star == 3)

@@ -161,7 +161,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             // The text row comes from the current language. Each step reads a fixed index into
             // RESYINDAO, so the table must hold at least as many entries as the highest index
             // used.
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[0];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[0];
             // The next step is queued here. Because _TutIndex is 0, the next background click
             // shows it.
             TutName = "FirstBtn";
@@ -186,7 +186,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             GuideBox.GetComponent<RectTransform>().localPosition = new Vector3(75, -130, 0);
             Guide_Arrow.GetComponent<RectTransform>().localPosition = new Vector3(-105, -175, 0);
             GuidArrowMoveAnimation();
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[1];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[1];
             GameSave();
             // TutName is cleared so later background clicks match no step. The next step only
             // starts when something else sets TutName.
@@ -210,7 +210,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             MaskImage.transform.parent.gameObject.SetActive(false);
             DIRECTION = 0;
             _TutIndex = 0;
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[12];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[12];
             // Queues ClickDrink, which this method shows on the next background click.
             TutName = "ClickDrink"; 
         }
@@ -233,7 +233,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             MaskImage.transform.GetChild(0).GetComponent<Image>().color = new Color(1, 1, 1, 0);
             Guide_Arrow.GetComponent<RectTransform>().localPosition = new Vector3(-74, 79, 0);
             GuidArrowMoveAnimation();
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[13];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[13];
             TutName = string.Empty;
 
         }
@@ -254,7 +254,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             _TutIndex = 9;
             Guide_Arrow.GetComponent<RectTransform>().localPosition = new Vector3(0, -5, 0);
             GuidArrowMoveAnimation();
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[2];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[2];
             GameData.TutorialText.Add("LevelStartBtn");
             GameSave();
             AddMaskChild();
@@ -277,7 +277,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             DIRECTION = 0;
             // 99 makes the next background click close the panel. The step has no arrow or hole.
             _TutIndex = 99;
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[3];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[3];
 
         }
         else if (TutName == "FirstRamenView")
@@ -299,7 +299,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             GuidArrowMoveAnimation();
             AddMaskChild();
             MaskImage.transform.GetChild(0).GetComponent<Image>().color = new Color(1, 1, 1, 0);
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[4];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[4];
         }
         else if (TutName == "FirstFood")
         {
@@ -318,7 +318,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             GuidArrowMoveAnimation();
             AddMaskChild();
             MaskImage.transform.GetChild(0).GetComponent<Image>().color = new Color(1, 1, 1, 0);
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[5];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[5];
         }
         else if (TutName == "SecondFood")
         {
@@ -339,7 +339,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             GuidArrowMoveAnimation();
             AddMaskChild();
             MaskImage.transform.GetChild(0).GetComponent<Image>().color = new Color(1, 1, 1, 0);
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[6];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[6];
         }
         else if (TutName == "SoupFood")
         {
@@ -360,7 +360,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             GuidArrowMoveAnimation();
             AddMaskChild();
             MaskImage.transform.GetChild(0).GetComponent<Image>().color = new Color(1, 1, 1, 0);
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[7];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[7];
         }
         else if (TutName == "CompleteFood")
         {
@@ -380,7 +380,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             _TutIndex = 9;
             Guide_Arrow.GetComponent<RectTransform>().localPosition = new Vector3(10, 145, 0);
             GuidArrowMoveAnimation();
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[8];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[8];
         }
         else if (TutName == "GetCoin")
         {
@@ -400,7 +400,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             _TutIndex = 9;
             Guide_Arrow.GetComponent<RectTransform>().localPosition = new Vector3(10, 130, 0);
             GuidArrowMoveAnimation();
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[9];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[9];
         }
         else if (TutName == "SendGuestDrink")
         {
@@ -420,7 +420,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             _TutIndex = 9;
             Guide_Arrow.GetComponent<RectTransform>().localPosition = new Vector3(10, 155, 0);
             GuidArrowMoveAnimation();
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[14];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[14];
         }
         else if (TutName == "Achievement")
         {
@@ -458,7 +458,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             // copy at the origin of the mask's parent space.
             achieAni.GetComponent<RectTransform>().localPosition =-pos1;
 
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[10];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[10];
         }
         else if (TutName == "AchieveClaim")
         {
@@ -486,7 +486,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             {
                 go.transform.GetChild(i).gameObject.SetActive(true);
             }
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[11];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[11];
             // The list is saved a second time at the end of this step, after the text is set.
             GameSave();
         }
@@ -509,7 +509,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             GuidArrowMoveAnimation();
             AddMaskChild();
             MaskImage.transform.GetChild(0).GetComponent<Image>().color = new Color(1, 1, 1, 0);
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[16];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[16];
         }
 
         else if (TutName == "UsedUp")//这是第二关的第一行的TUTORIAL
@@ -532,7 +532,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             Guide_Arrow.GetComponent<RectTransform>().localPosition = new Vector3(110, -395, 0);
             GuidArrowMoveAnimation();
 
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[15];          
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[15];          
         }
         else if (TutName == "NewItem1")//新东西的
         {
@@ -566,7 +566,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             achieAni.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
             achieAni.GetComponent<RectTransform>().localPosition = -pos1;
 
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[18];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[18];
         }
         else if (TutName == "NewItem2")
         {
@@ -587,7 +587,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             GuidArrowMoveAnimation();
             AddMaskChild();
             MaskImage.transform.GetChild(0).GetComponent<Image>().color = new Color(1, 1, 1, 0);
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[19];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[19];
         }
         else if (TutName == "UseSnack")
         {
@@ -608,7 +608,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
             GuidArrowMoveAnimation();
             AddMaskChild();
             MaskImage.transform.GetChild(0).GetComponent<Image>().color = new Color(1, 1, 1, 0);
-            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[17];
+            Guide_text.text = GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[17];
         }
     }
 	

@@ -166,7 +166,7 @@ public class UpgradePanelController : MonoBehaviour {
             {
                 // Row 15 of the per-language table supplies the three game descriptions, in the
                 // same order as the three buttons found above.
-                t_MoreGameBtn[k].transform.Find("explain").GetComponent<Text>().text = GameData.LanguageYindao[0][15].RESMOREGAMENAME[k];
+                t_MoreGameBtn[k].transform.Find("explain").GetComponent<Text>().text = GameData.LanguageYindao[0][(int)ResIndex.ResMoreGame].RESMOREGAMENAME[k];
                 GameObject t_DownloadBtn = t_MoreGameBtn[k].transform.Find("downloadBtn").gameObject;
                 if (t_DownloadBtn.GetComponent<ButtonScript>() == null)
                 {
@@ -184,7 +184,7 @@ public class UpgradePanelController : MonoBehaviour {
             MoregamePan.transform.Find("Title").GetComponent<Image>().sprite = GameData.SpriteIndex(GameData.S_moregame, "more_games_1");
             for (int k = 0; k < 3; k++)
             {
-                t_MoreGameBtn[k].transform.Find("explain").GetComponent<Text>().text = GameData.LanguageYindao[1][15].RESMOREGAMENAME[k];
+                t_MoreGameBtn[k].transform.Find("explain").GetComponent<Text>().text = GameData.LanguageYindao[1][(int)ResIndex.ResMoreGame].RESMOREGAMENAME[k];
                 GameObject t_DownloadBtn = t_MoreGameBtn[k].transform.Find("downloadBtn").gameObject;
                 if (t_DownloadBtn.GetComponent<ButtonScript>() == null)
                 {
@@ -201,7 +201,7 @@ public class UpgradePanelController : MonoBehaviour {
             MoregamePan.transform.Find("Title").GetComponent<Image>().sprite = GameData.SpriteIndex(GameData.S_moregame, "more_games_21");
             for (int k = 0; k < 3; k++)
             {
-                t_MoreGameBtn[k].transform.Find("explain").GetComponent<Text>().text = GameData.LanguageYindao[2][15].RESMOREGAMENAME[k];
+                t_MoreGameBtn[k].transform.Find("explain").GetComponent<Text>().text = GameData.LanguageYindao[2][(int)ResIndex.ResMoreGame].RESMOREGAMENAME[k];
                 GameObject t_DownloadBtn = t_MoreGameBtn[k].transform.Find("downloadBtn").gameObject;
                 if (t_DownloadBtn.GetComponent<ButtonScript>() == null)
                 {

@@ -6,7 +6,7 @@ public class MapJoinTests
     const string Tut = "Canvas/TutorialPanel";
     const string Hole = Tut + "/MaskParent/MaskImage/#0";
     static string GuideText => TestPlayer.Text(Tut + "/Guide_girl/GuideBox/GuideText");
-    static string[] Yindao => GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO;
+    static string[] Yindao => GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO;
 
     [Fact]
     public void WelcomeLeadsToLevelOneAndThenToPlay()
@@ -30,14 +30,14 @@ public class MapJoinTests
         Assert.True(TestPlayer.Active(cloud));
         Assert.False(TestPlayer.Active("Canvas/LockExplainPan"));
         TestPlayer.Run("click " + cloud);
-        Assert.Equal(GameData.LanguageYindao[0][14].RESLOCKNAME[2], TestPlayer.Text("Canvas/LockExplainPan/Content/Explain"));
+        Assert.Equal(GameData.LanguageYindao[0][(int)ResIndex.ResLock].RESLOCKNAME[2], TestPlayer.Text("Canvas/LockExplainPan/Content/Explain"));
         TestPlayer.Run("click Canvas/LockExplainPan/Content/OkBtn");
         Assert.False(TestPlayer.Active("Canvas/LockExplainPan"));
 
         // Just past the gate at 30 with its 60 stars: the cloud congratulates, once.
         TestPlayer.ToMap(() => { GameData.LastLevelIndex = 31; for (int i = 0; i < 30; i++) GameData.LevelStars[i] = 2; });
         TestPlayer.Run("click " + cloud);
-        Assert.Equal(GameData.LanguageYindao[0][14].RESLOCKNAME[0], TestPlayer.Text("Canvas/LockExplainPan/Content/Explain"));
+        Assert.Equal(GameData.LanguageYindao[0][(int)ResIndex.ResLock].RESLOCKNAME[0], TestPlayer.Text("Canvas/LockExplainPan/Content/Explain"));
         TestPlayer.Run("click Canvas/LockExplainPan/Content/OkBtn");
         Assert.False(GameData.LockClickFlag);
     }

@@ -206,14 +206,14 @@ public class RoundTutorialTests
     public void LevelOneGuidesTheFirstGuestFromOrderToCoins()
     {
         RoundDriver.Start(1, skipTutorials: false);
-        Assert.Equal(GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[3], TestPlayer.Text(Tut + "/Guide_girl/GuideBox/GuideText"));
+        Assert.Equal(GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[3], TestPlayer.Text(Tut + "/Guide_girl/GuideBox/GuideText"));
         TestPlayer.Run("click " + Tut, "wait 0.2");
         Assert.Contains("FirstRamenView", GameData.TutorialText);
         int[] steps = { 5, 6, 7 };
         foreach (int step in steps)
         {
             TestPlayer.Run("click " + Hole, "wait 0.2");
-            Assert.Equal(GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[step], TestPlayer.Text(Tut + "/Guide_girl/GuideBox/GuideText"));
+            Assert.Equal(GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[step], TestPlayer.Text(Tut + "/Guide_girl/GuideBox/GuideText"));
         }
         TestPlayer.Run("click " + Hole, "wait 2");
         Assert.Contains("CompleteFood", GameData.TutorialText);
@@ -229,9 +229,9 @@ public class RoundTutorialTests
     public void LevelTwoShowsTheDrinkTutorial()
     {
         RoundDriver.Start(2);
-        Assert.Equal(GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[12], TestPlayer.Text(Tut + "/Guide_girl/GuideBox/GuideText"));
+        Assert.Equal(GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[12], TestPlayer.Text(Tut + "/Guide_girl/GuideBox/GuideText"));
         TestPlayer.Run("click " + Tut, "wait 0.2", "click " + Hole, "wait 0.2");
-        Assert.Equal(GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO[14], TestPlayer.Text(Tut + "/Guide_girl/GuideBox/GuideText"));
+        Assert.Equal(GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO[14], TestPlayer.Text(Tut + "/Guide_girl/GuideBox/GuideText"));
         TestPlayer.Run("click " + Hole);
         Assert.False(TestPlayer.Active(Tut));
         Assert.True(RoundDriver.Game.StartFlag);
@@ -288,7 +288,7 @@ public class RoundLaterTutorialTests
 {
     const string Tut = RoundDriver.Panel + "/TutorialPanel";
     static string GuideText => TestPlayer.Text(Tut + "/Guide_girl/GuideBox/GuideText");
-    static string[] Yindao => GameData.LanguageYindao[GameData.LanguageIndex][0].RESYINDAO;
+    static string[] Yindao => GameData.LanguageYindao[GameData.LanguageIndex][(int)ResIndex.ResYindao].RESYINDAO;
 
     [Fact]
     public void AWonRoundPointsToTheCollectionOnce()
