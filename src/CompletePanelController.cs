@@ -326,9 +326,9 @@ public class CompletePanelController : MonoBehaviour {
 		int GetDrinkBeer;
 		int GetDrinkTea;
 			// Slots 0, 1, 2 of KitchenUpgrade hold tea, beer and wine levels; 0 means not owned.
-			GetDrinkWine = GameData.KitchenUpgrade [2];
-			GetDrinkBeer = GameData.KitchenUpgrade [1];
-			GetDrinkTea = GameData.KitchenUpgrade [0];
+			GetDrinkWine = GameData.KitchenUpgrade [(int)KITCHENUPGRADE.DrinkWine];
+			GetDrinkBeer = GameData.KitchenUpgrade [(int)KITCHENUPGRADE.DrinkBeer];
+			GetDrinkTea = GameData.KitchenUpgrade [(int)KITCHENUPGRADE.DrinkTea];
 
 
 		if (GetDrinkTea > 0) {
@@ -342,7 +342,7 @@ public class CompletePanelController : MonoBehaviour {
 			}
 		}
 		if (GetDrinkBeer > 0) {
-			if (GameData.LastLevelIndex >= GameData.KitUpgradeList[1] [GetDrinkBeer].m_needLevel) {
+			if (GameData.LastLevelIndex >= GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkBeer] [GetDrinkBeer].m_needLevel) {
 				// DrinkList is laid out in blocks of five: tea from 0, beer from 5, wine from 10,
 				// so beer level 2 maps to index 6.
 				bool GetDrinkViewFlag = GameData.NewDrinkView (GameData.DrinkList [5 + GetDrinkBeer - 1].m_Name);
@@ -354,7 +354,7 @@ public class CompletePanelController : MonoBehaviour {
 			}
 		}
 		if (GetDrinkWine > 0) {
-			if (GameData.LastLevelIndex >= GameData.KitUpgradeList[2] [GetDrinkWine].m_needLevel) {
+			if (GameData.LastLevelIndex >= GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkWine] [GetDrinkWine].m_needLevel) {
 				bool GetDrinkViewFlag = GameData.NewDrinkView (GameData.DrinkList [10 + GetDrinkWine - 1].m_Name);
 				if (GetDrinkViewFlag == false) {
 					GameData.UpgradeDrink [10 + GetDrinkWine - 1] = GameData.DrinkList [10 + GetDrinkWine - 1].m_Name;

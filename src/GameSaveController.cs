@@ -182,11 +182,11 @@ public class GameSaveController : MonoBehaviour {
 				GameData.KitchenUpgrade[i] =0;
 			}
 			// Kitchen slots 0, 1, 2, 5 and 6 start at level 1, while slots 3 and 4 start at 0.
-			GameData.KitchenUpgrade[0] = 1;
-			GameData.KitchenUpgrade[1] = 1;
-			GameData.KitchenUpgrade[2] = 1;
-			GameData.KitchenUpgrade[5] = 1;
-			GameData.KitchenUpgrade[6] = 1;
+			GameData.KitchenUpgrade[(int)KITCHENUPGRADE.DrinkTea] = 1;
+			GameData.KitchenUpgrade[(int)KITCHENUPGRADE.DrinkBeer] = 1;
+			GameData.KitchenUpgrade[(int)KITCHENUPGRADE.DrinkWine] = 1;
+			GameData.KitchenUpgrade[(int)KITCHENUPGRADE.Telephone] = 1;
+			GameData.KitchenUpgrade[(int)KITCHENUPGRADE.Kitchen] = 1;
 		}	
 	}
 }

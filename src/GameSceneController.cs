@@ -178,7 +178,7 @@ public class GameSceneController: MonoBehaviour
 
 		// Workbench upgrade level runs from 1 to 3. It picks one of the three WORKBENCH objects,
 		// so 0 or a value above 3 would index out of range.
-		int nn = GameData.KitchenUpgrade[6];
+		int nn = GameData.KitchenUpgrade[(int)KITCHENUPGRADE.Kitchen];
 		for (int i = 0; i<3; i++) {
 			WORKBENCH[i].SetActive(false);
 		}
@@ -187,7 +187,7 @@ public class GameSceneController: MonoBehaviour
 
 		// Soup cooking time in seconds is the upgrade's m_GiveNow divided by ten. For example, 16
 		// gives 1.6 s.
-		m_soupWanTime = GameData.KitUpgradeList[6][nn].m_GiveNow / 10.0f;
+		m_soupWanTime = GameData.KitUpgradeList[(int)KITCHENUPGRADE.Kitchen][nn].m_GiveNow / 10.0f;
 
 		Bucket = WorkBench.transform.Find ("Bucket").gameObject;
 		if (Bucket.GetComponent<ButtonScript> () == null) {
@@ -331,8 +331,8 @@ public class GameSceneController: MonoBehaviour
 		}
 		// Drinks become available from level 2 on.
 		if (GameData.LevelIndex >= 2) {
-			if (GameData.KitchenUpgrade [0] > 0) {
-				string s_name = "drink_201" + GameData.KitchenUpgrade [0].ToString ();
+			if (GameData.KitchenUpgrade [(int)KITCHENUPGRADE.DrinkTea] > 0) {
+				string s_name = "drink_201" + GameData.KitchenUpgrade [(int)KITCHENUPGRADE.DrinkTea].ToString ();
 				FoodBtn [7].GetComponent<Image> ().sprite = GameData.SpriteIndex (GameData.S_publicdrink, s_name);
 				FoodBtn[7].GetComponent<Image>().SetNativeSize();
 				if (FoodBtn [7].GetComponent<FoodBtnScript> () == null) {
@@ -352,12 +352,12 @@ public class GameSceneController: MonoBehaviour
 				m_DrinkCount = 1;
 			}
 	
-			if (GameData.KitchenUpgrade [1] > 0) {
-				int n = GameData.KitchenUpgrade [1];
+			if (GameData.KitchenUpgrade [(int)KITCHENUPGRADE.DrinkBeer] > 0) {
+				int n = GameData.KitchenUpgrade [(int)KITCHENUPGRADE.DrinkBeer];
 				// The second and third drinks also need the player's furthest level to reach the
 				// level required by the owned upgrade tier.
-				if (GameData.LastLevelIndex >= GameData.KitUpgradeList [1] [n - 1].m_needLevel) {
-					string s_name = "drink_202" + GameData.KitchenUpgrade [1].ToString ();
+				if (GameData.LastLevelIndex >= GameData.KitUpgradeList [(int)KITCHENUPGRADE.DrinkBeer] [n - 1].m_needLevel) {
+					string s_name = "drink_202" + GameData.KitchenUpgrade [(int)KITCHENUPGRADE.DrinkBeer].ToString ();
 					FoodBtn [8].GetComponent<Image> ().sprite = GameData.SpriteIndex (GameData.S_publicdrink, s_name);
 					FoodBtn [8].GetComponent<Image> ().SetNativeSize ();
 					if (FoodBtn [8].GetComponent<FoodBtnScript> () == null) {
@@ -374,10 +374,10 @@ public class GameSceneController: MonoBehaviour
 				}
 			}
 	
-			if (GameData.KitchenUpgrade [2] > 0) {
-				int n = GameData.KitchenUpgrade [2];
-				if (GameData.LastLevelIndex >= GameData.KitUpgradeList [2] [n - 1].m_needLevel) {
-					string s_name = "drink_203" + GameData.KitchenUpgrade [2].ToString ();
+			if (GameData.KitchenUpgrade [(int)KITCHENUPGRADE.DrinkWine] > 0) {
+				int n = GameData.KitchenUpgrade [(int)KITCHENUPGRADE.DrinkWine];
+				if (GameData.LastLevelIndex >= GameData.KitUpgradeList [(int)KITCHENUPGRADE.DrinkWine] [n - 1].m_needLevel) {
+					string s_name = "drink_203" + GameData.KitchenUpgrade [(int)KITCHENUPGRADE.DrinkWine].ToString ();
 					FoodBtn [9].GetComponent<Image> ().sprite = GameData.SpriteIndex (GameData.S_publicdrink, s_name);
 					FoodBtn [9].GetComponent<Image> ().SetNativeSize ();
 					if (FoodBtn [9].GetComponent<FoodBtnScript> () == null) {
@@ -403,7 +403,7 @@ public class GameSceneController: MonoBehaviour
 	/// </summary>
 	private void ViewSnack ()
 	{
-		if (GameData.KitchenUpgrade [4] > 0) {
+		if (GameData.KitchenUpgrade [(int)KITCHENUPGRADE.Snack] > 0) {
 			if (SnackCount <= 0) {
 				FoodBtn [16].GetComponent<Image> ().sprite = Resources.Load<Sprite> ("Image/Addresources/game_1/addSnackGameBtn");
 				FoodBtn [16].GetComponent<Image> ().SetNativeSize ();
@@ -442,7 +442,7 @@ public class GameSceneController: MonoBehaviour
 				}
 				for (int i = 0; i<3; i++) {
 					SnackIMG [i] = FoodBtn [16].transform.GetChild (i).gameObject;
-					SnackIMG [i].GetComponent<Image> ().sprite = GameData.SpriteIndex (GameData.S_gamefood, "snack_0" + GameData.KitchenUpgrade [4].ToString ());
+					SnackIMG [i].GetComponent<Image> ().sprite = GameData.SpriteIndex (GameData.S_gamefood, "snack_0" + GameData.KitchenUpgrade [(int)KITCHENUPGRADE.Snack].ToString ());
 					SnackIMG [i].GetComponent<Image> ().color = new Color (1, 1, 1, 1);
 					SnackIMG [i].GetComponent<Image> ().SetNativeSize ();
 					// Clears old click scripts so that, after the loop, only the topmost visible
@@ -1070,10 +1070,10 @@ public class GameSceneController: MonoBehaviour
 			if (_Script.ClickFlag) {
 				_Script.GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("sound/buttondown");
 				_Script.GetComponent<AudioSource>().Play();
-				_Script.gameObject.GetComponent<Image> ().sprite = GameData.SpriteIndex (GameData.S_gamefood, "tick_snack_0" + (GameData.KitchenUpgrade [4].ToString ()));
+				_Script.gameObject.GetComponent<Image> ().sprite = GameData.SpriteIndex (GameData.S_gamefood, "tick_snack_0" + (GameData.KitchenUpgrade [(int)KITCHENUPGRADE.Snack].ToString ()));
 				_Script.gameObject.GetComponent<Image>().SetNativeSize();
 			}else{
-				_Script.gameObject.GetComponent<Image> ().sprite = GameData.SpriteIndex (GameData.S_gamefood, "snack_0" + GameData.KitchenUpgrade [4].ToString ());
+				_Script.gameObject.GetComponent<Image> ().sprite = GameData.SpriteIndex (GameData.S_gamefood, "snack_0" + GameData.KitchenUpgrade [(int)KITCHENUPGRADE.Snack].ToString ());
 				_Script.gameObject.GetComponent<Image>().SetNativeSize();
 			}
 			return;
@@ -1740,7 +1740,7 @@ public class GameSceneController: MonoBehaviour
 	
 	private void ViewTelephoneIMG(){
 		// Phone sprite follows the phone upgrade level, for example "market_phone_Lv2".
-		int nn = GameData.KitchenUpgrade[5];
+		int nn = GameData.KitchenUpgrade[(int)KITCHENUPGRADE.Telephone];
 		string sImg = "Image/Addresources/game_1/market_phone_Lv"+nn.ToString();
 		Telephone.GetComponent<Image>().sprite = Resources.Load<Sprite>(sImg);
 	}

@@ -220,8 +220,8 @@ public class GuestController : MonoBehaviour, IPointerClickHandler
                     GameController.StartFlag = true;
                 }
 
-                int dum = GameData.KitchenUpgrade[4];
-                int _onePoint = GameData.KitUpgradeList[4][dum].m_GiveNow;
+                int dum = GameData.KitchenUpgrade[(int)KITCHENUPGRADE.Snack];
+                int _onePoint = GameData.KitUpgradeList[(int)KITCHENUPGRADE.Snack][dum].m_GiveNow;
                 // A snack adds hearts according to the snack upgrade level. Going through
                 // HEARTCOUNT caps the total at 5 and redraws the hearts. Resetting m_DeltaT
                 // restarts the patience timers.
@@ -318,10 +318,10 @@ public class GuestController : MonoBehaviour, IPointerClickHandler
     //포츈쿠키..
     void GetFortuneCatScore()
     {
-        int a = GameData.KitchenUpgrade[3];
+        int a = GameData.KitchenUpgrade[(int)KITCHENUPGRADE.FortuneCat];
         if(a <= 0)  
             return;
-        TotalScore += GameData.KitUpgradeList[3][a].m_GiveNow; 
+        TotalScore += GameData.KitUpgradeList[(int)KITCHENUPGRADE.FortuneCat][a].m_GiveNow; 
     }
 
     void GetRamenScore()
@@ -673,7 +673,7 @@ public class GuestController : MonoBehaviour, IPointerClickHandler
             {
                 // The snack tutorial is shown only once, on the angriest mood, and only if the
                 // snack upgrade was bought.
-                if(m_Statues == 2 && GameData.TutorialFlag("UseSnack") == false && GameData.KitchenUpgrade[4] > 0)
+                if(m_Statues == 2 && GameData.TutorialFlag("UseSnack") == false && GameData.KitchenUpgrade[(int)KITCHENUPGRADE.Snack] > 0)
                 {
                     TutFlag = true;
                     GameController.StartFlag = false;

@@ -45,7 +45,7 @@ public class LoadingSceneController : MonoBehaviour {
     private void KitchenUpgradeDataRead() {
 
         //静态figure总数为7个；
-        GameData.KitUpgradeList[0] = new KitUpgrade[6];
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkTea] = new KitUpgrade[6];
         KitUpgrade m_kitchen;
         m_kitchen = new KitUpgrade();
         m_kitchen.m_Cash = 0;
@@ -56,92 +56,92 @@ public class LoadingSceneController : MonoBehaviour {
         // row of a table repeats the previous cost, and in tables 3 to 6 it also has m_GiveNow
         // equal to m_GiveAfter.
         m_kitchen.m_GiveAfter = 15;
-        GameData.KitUpgradeList[0][0] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkTea][0] = m_kitchen;
         // KitUpgrade is copied by value into the array, because each row changes the same local
         // after storing it and the earlier slots keep their own numbers. If KitUpgrade were a
         // class, every slot would end up holding the last row of the table.
         m_kitchen.m_GiveNow = 15; m_kitchen.m_GiveAfter = 25; m_kitchen.m_Cash = 0; m_kitchen.m_Coin = 5000; m_kitchen.m_needLevel = 0;
-        GameData.KitUpgradeList[0][1] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkTea][1] = m_kitchen;
         m_kitchen.m_GiveNow = 25; m_kitchen.m_GiveAfter = 35; m_kitchen.m_Cash = 30; m_kitchen.m_Coin = 10000; m_kitchen.m_needLevel = 16;
-        GameData.KitUpgradeList[0][2] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkTea][2] = m_kitchen;
         m_kitchen.m_GiveNow = 35; m_kitchen.m_GiveAfter = 45; m_kitchen.m_Cash = 50; m_kitchen.m_Coin = 20000; m_kitchen.m_needLevel = 81;
-        GameData.KitUpgradeList[0][3] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkTea][3] = m_kitchen;
         m_kitchen.m_GiveNow = 45; m_kitchen.m_GiveAfter = 55; m_kitchen.m_Cash = 70; m_kitchen.m_Coin = 40000; m_kitchen.m_needLevel = 121;
-        GameData.KitUpgradeList[0][4] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkTea][4] = m_kitchen;
         m_kitchen.m_GiveNow = 55; m_kitchen.m_GiveAfter = 65; m_kitchen.m_Cash = 70; m_kitchen.m_Coin = 40000; m_kitchen.m_needLevel = 121;
-        GameData.KitUpgradeList[0][5] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkTea][5] = m_kitchen;
 
-        GameData.KitUpgradeList[1] = new KitUpgrade[6];
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkBeer] = new KitUpgrade[6];
         m_kitchen.m_Cash = 0; m_kitchen.m_Coin = 6000; m_kitchen.m_needLevel = 16; m_kitchen.m_GiveNow = 0; m_kitchen.m_GiveAfter = 20;
-        GameData.KitUpgradeList[1][0] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkBeer][0] = m_kitchen;
         m_kitchen.m_Cash = 0; m_kitchen.m_Coin = 8000; m_kitchen.m_needLevel = 31; m_kitchen.m_GiveNow = 20; m_kitchen.m_GiveAfter = 30;
-        GameData.KitUpgradeList[1][1] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkBeer][1] = m_kitchen;
         m_kitchen.m_Cash = 40; m_kitchen.m_Coin = 15000; m_kitchen.m_needLevel = 46; m_kitchen.m_GiveNow = 30; m_kitchen.m_GiveAfter = 40;
-        GameData.KitUpgradeList[1][2] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkBeer][2] = m_kitchen;
         m_kitchen.m_Cash = 60; m_kitchen.m_Coin = 25000; m_kitchen.m_needLevel = 86; m_kitchen.m_GiveNow = 40; m_kitchen.m_GiveAfter = 50;
-        GameData.KitUpgradeList[1][3] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkBeer][3] = m_kitchen;
         m_kitchen.m_Cash = 80; m_kitchen.m_Coin = 45000; m_kitchen.m_needLevel = 126; m_kitchen.m_GiveNow = 50; m_kitchen.m_GiveAfter = 60;
-        GameData.KitUpgradeList[1][4] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkBeer][4] = m_kitchen;
         m_kitchen.m_Cash = 80; m_kitchen.m_Coin = 45000; m_kitchen.m_needLevel = 126; m_kitchen.m_GiveNow = 60; m_kitchen.m_GiveAfter = 70;
-        GameData.KitUpgradeList[1][5] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkBeer][5] = m_kitchen;
 
-        GameData.KitUpgradeList[2] = new KitUpgrade[6];
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkWine] = new KitUpgrade[6];
         m_kitchen.m_Cash = 0; m_kitchen.m_Coin = 10000; m_kitchen.m_needLevel = 31; m_kitchen.m_GiveNow = 0; m_kitchen.m_GiveAfter = 25;
-        GameData.KitUpgradeList[2][0] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkWine][0] = m_kitchen;
         m_kitchen.m_Cash = 0; m_kitchen.m_Coin = 20000; m_kitchen.m_needLevel = 46; m_kitchen.m_GiveNow = 25; m_kitchen.m_GiveAfter = 35;
-        GameData.KitUpgradeList[2][1] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkWine][1] = m_kitchen;
         m_kitchen.m_Cash = 50; m_kitchen.m_Coin = 30000; m_kitchen.m_needLevel = 61; m_kitchen.m_GiveNow = 35; m_kitchen.m_GiveAfter = 45;
-        GameData.KitUpgradeList[2][2] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkWine][2] = m_kitchen;
         m_kitchen.m_Cash = 70; m_kitchen.m_Coin = 40000; m_kitchen.m_needLevel = 91; m_kitchen.m_GiveNow = 45; m_kitchen.m_GiveAfter = 55;
-        GameData.KitUpgradeList[2][3] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkWine][3] = m_kitchen;
         m_kitchen.m_Cash = 90; m_kitchen.m_Coin = 60000; m_kitchen.m_needLevel = 131; m_kitchen.m_GiveNow = 55; m_kitchen.m_GiveAfter = 65;
-        GameData.KitUpgradeList[2][4] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkWine][4] = m_kitchen;
         m_kitchen.m_Cash = 90; m_kitchen.m_Coin = 60000; m_kitchen.m_needLevel = 131; m_kitchen.m_GiveNow = 65; m_kitchen.m_GiveAfter = 75;
-        GameData.KitUpgradeList[2][5] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.DrinkWine][5] = m_kitchen;
 
-        GameData.KitUpgradeList[3] = new KitUpgrade[5];
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.FortuneCat] = new KitUpgrade[5];
         m_kitchen.m_Cash = 30; m_kitchen.m_Coin = 30000; m_kitchen.m_needLevel = 16; m_kitchen.m_GiveNow = 0; m_kitchen.m_GiveAfter = 5;
-        GameData.KitUpgradeList[3][0] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.FortuneCat][0] = m_kitchen;
         m_kitchen.m_Cash = 80; m_kitchen.m_Coin = 50000; m_kitchen.m_needLevel = 31; m_kitchen.m_GiveNow = 5; m_kitchen.m_GiveAfter = 10;
-        GameData.KitUpgradeList[3][1] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.FortuneCat][1] = m_kitchen;
         m_kitchen.m_Cash = 250; m_kitchen.m_Coin = 20000; m_kitchen.m_needLevel = 76; m_kitchen.m_GiveNow = 10; m_kitchen.m_GiveAfter = 20;
-        GameData.KitUpgradeList[3][2] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.FortuneCat][2] = m_kitchen;
         m_kitchen.m_Cash = 300; m_kitchen.m_Coin = 30000; m_kitchen.m_needLevel = 96; m_kitchen.m_GiveNow = 20; m_kitchen.m_GiveAfter = 30;
-        GameData.KitUpgradeList[3][3] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.FortuneCat][3] = m_kitchen;
         m_kitchen.m_Cash = 300; m_kitchen.m_Coin = 30000; m_kitchen.m_needLevel = 96; m_kitchen.m_GiveNow = 30; m_kitchen.m_GiveAfter = 30;
-        GameData.KitUpgradeList[3][4] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.FortuneCat][4] = m_kitchen;
 
-        GameData.KitUpgradeList[4] = new KitUpgrade[4];
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.Snack] = new KitUpgrade[4];
         m_kitchen.m_Cash = 0; m_kitchen.m_Coin = 12000; m_kitchen.m_needLevel = 16; m_kitchen.m_GiveNow = 0; m_kitchen.m_GiveAfter = 2;
-        GameData.KitUpgradeList[4][0] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.Snack][0] = m_kitchen;
         m_kitchen.m_Cash = 20; m_kitchen.m_Coin = 15000; m_kitchen.m_needLevel = 31; m_kitchen.m_GiveNow = 2; m_kitchen.m_GiveAfter = 3;
-        GameData.KitUpgradeList[4][1] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.Snack][1] = m_kitchen;
         m_kitchen.m_Cash = 40; m_kitchen.m_Coin = 25000; m_kitchen.m_needLevel = 46; m_kitchen.m_GiveNow = 3; m_kitchen.m_GiveAfter = 5;
-        GameData.KitUpgradeList[4][2] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.Snack][2] = m_kitchen;
         m_kitchen.m_Cash = 40; m_kitchen.m_Coin = 25000; m_kitchen.m_needLevel = 46; m_kitchen.m_GiveNow = 5; m_kitchen.m_GiveAfter = 5;
-        GameData.KitUpgradeList[4][3] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.Snack][3] = m_kitchen;
 
-        GameData.KitUpgradeList[5] = new KitUpgrade[4];
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.Telephone] = new KitUpgrade[4];
         m_kitchen.m_Cash = 0; m_kitchen.m_Coin = 0; m_kitchen.m_needLevel = 0; m_kitchen.m_GiveNow = 0; m_kitchen.m_GiveAfter = 1;
-        GameData.KitUpgradeList[5][0] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.Telephone][0] = m_kitchen;
         m_kitchen.m_Cash = 40; m_kitchen.m_Coin = 50000; m_kitchen.m_needLevel = 31; m_kitchen.m_GiveNow = 1; m_kitchen.m_GiveAfter = 2;
-        GameData.KitUpgradeList[5][1] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.Telephone][1] = m_kitchen;
         m_kitchen.m_Cash = 50; m_kitchen.m_Coin = 80000; m_kitchen.m_needLevel = 61; m_kitchen.m_GiveNow = 2; m_kitchen.m_GiveAfter = 4;
-        GameData.KitUpgradeList[5][2] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.Telephone][2] = m_kitchen;
         m_kitchen.m_Cash = 50; m_kitchen.m_Coin = 80000; m_kitchen.m_needLevel = 61; m_kitchen.m_GiveNow = 4; m_kitchen.m_GiveAfter = 4;
-        GameData.KitUpgradeList[5][3] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.Telephone][3] = m_kitchen;
 
-        GameData.KitUpgradeList[6] = new KitUpgrade[4];
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.Kitchen] = new KitUpgrade[4];
         // In this table the values go down from row to row, 20→15→8→4, where the other tables go
         // up.
         m_kitchen.m_Cash = 0; m_kitchen.m_Coin = 0; m_kitchen.m_needLevel = 0; m_kitchen.m_GiveNow = 20; m_kitchen.m_GiveAfter = 15;
-        GameData.KitUpgradeList[6][0] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.Kitchen][0] = m_kitchen;
         m_kitchen.m_Cash = 60; m_kitchen.m_Coin = 60000; m_kitchen.m_needLevel = 16; m_kitchen.m_GiveNow = 15; m_kitchen.m_GiveAfter = 8;
-        GameData.KitUpgradeList[6][1] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.Kitchen][1] = m_kitchen;
         m_kitchen.m_Cash = 250; m_kitchen.m_Coin = 250000; m_kitchen.m_needLevel = 31; m_kitchen.m_GiveNow = 8; m_kitchen.m_GiveAfter = 4;
-        GameData.KitUpgradeList[6][2] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.Kitchen][2] = m_kitchen;
         m_kitchen.m_Cash = 250; m_kitchen.m_Coin = 250000; m_kitchen.m_needLevel = 31; m_kitchen.m_GiveNow = 4; m_kitchen.m_GiveAfter = 4;
-        GameData.KitUpgradeList[6][3] = m_kitchen;
+        GameData.KitUpgradeList[(int)KITCHENUPGRADE.Kitchen][3] = m_kitchen;
     }
 
     //NoodleInFoodList，只读一次，因此放在这；

@@ -31,7 +31,7 @@ public class TelephoneDlgController : MonoBehaviour
     {
         // Carry limit comes from kitchen upgrade slot 5; a stored 0 is raised to 1 so at least one
         // item can always be picked.
-        _CarryCount = GameData.KitchenUpgrade[5];
+        _CarryCount = GameData.KitchenUpgrade[(int)KITCHENUPGRADE.Telephone];
         if (_CarryCount == 0)
             _CarryCount = 1;
         GameController = GameObject.Find("GameControllerPanel").GetComponent<GameSceneController>();

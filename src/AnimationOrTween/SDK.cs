@@ -158,9 +158,9 @@ enum GTYPE
 }
 enum KITCHENUPGRADE
 {
-	DrinkCream,
-	DrinkJuice,
-	DrinkPorka,
+	DrinkTea,
+	DrinkBeer,
+	DrinkWine,
 	FortuneCat,
 	Snack,
 	Telephone,
