@@ -835,7 +835,7 @@ public class GameSceneController: MonoBehaviour
 				TutorialPanel.SetActive(true);
 				TutorialPanel.GetComponent<TutorialController>().TutName = "FirstDrink";
 				TutorialPanel.GetComponent<TutorialController>().TUTBUTTON = FoodBtn[7];
-				TutorialPanel.GetComponent<TutorialController>().METHODFDSRIPT = FoodBtn[7].GetComponent<FoodBtnScript>();
+				TutorialPanel.GetComponent<TutorialController>().METHODFDSCRIPT = FoodBtn[7].GetComponent<FoodBtnScript>();
 				TutorialPanel.GetComponent<TutorialController>().InitTutorialPanel();
 			}
 			guest.GetComponent<GuestController>()._Parent = gameObject;
@@ -853,8 +853,8 @@ public class GameSceneController: MonoBehaviour
 		} else {
 			float _deltaT = Time.time - m_GuestTime;
 			//间隔时间
-			float coindTime = 7 - GameData.LevelIndex * 0.05f;
-			if(_deltaT >= coindTime){
+			float intervalTime = 7 - GameData.LevelIndex * 0.05f;
+			if(_deltaT >= intervalTime){
 				m_GuestTime = Time.time;
 				
 				int tmp = UnityEngine.Random.Range(0, 9) % 4;
@@ -900,7 +900,7 @@ public class GameSceneController: MonoBehaviour
 			TutorialPanel.SetActive(true);
 			TutorialPanel.GetComponent<TutorialController>().TutName = "FirstFood";
 			TutorialPanel.GetComponent<TutorialController>().TUTBUTTON = FoodBtn[0];
-			TutorialPanel.GetComponent<TutorialController>().METHODFDSRIPT = FoodBtn[0].GetComponent<FoodBtnScript>();
+			TutorialPanel.GetComponent<TutorialController>().METHODFDSCRIPT = FoodBtn[0].GetComponent<FoodBtnScript>();
 			TutorialPanel.GetComponent<TutorialController>().InitTutorialPanel();
 			TutorialFlag = true;
 		}
@@ -1087,7 +1087,7 @@ public class GameSceneController: MonoBehaviour
 		}
 		
 		// Each ingredient may go in once. A duplicate plays the warning sound.
-		if (SerachFoodInBowl (_Script.FoodName)) {
+		if (SearchFoodInBowl (_Script.FoodName)) {
 			_Script.GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("sound/stagelimitationwarning");
 			_Script.GetComponent<AudioSource>().Play();
 			return;
@@ -1115,7 +1115,7 @@ public class GameSceneController: MonoBehaviour
 			      	TutorialPanel.SetActive(true);
 				    TutorialPanel.GetComponent<TutorialController>().TutName = "SecondFood";
 					TutorialPanel.GetComponent<TutorialController>().TUTBUTTON = FoodBtn[2];
-					TutorialPanel.GetComponent<TutorialController>().METHODFDSRIPT = FoodBtn[2].GetComponent<FoodBtnScript>();
+					TutorialPanel.GetComponent<TutorialController>().METHODFDSCRIPT = FoodBtn[2].GetComponent<FoodBtnScript>();
 			      	TutorialPanel.GetComponent<TutorialController>().InitTutorialPanel();
 					TutorialFlag = true;
 				}
@@ -1165,7 +1165,7 @@ public class GameSceneController: MonoBehaviour
 			TutorialPanel.SetActive (true);
 			TutorialPanel.GetComponent<TutorialController> ().TutName = "SendGuestDrink";
 			TutorialPanel.GetComponent<TutorialController> ().TUTBUTTON = tutorialGuest;
-			TutorialPanel.GetComponent<TutorialController> ().METHODFDSRIPT = null;
+			TutorialPanel.GetComponent<TutorialController> ().METHODFDSCRIPT = null;
 			TutorialPanel.GetComponent<TutorialController> ().InitTutorialPanel ();
 			TutorialFlag = true;
 		}
@@ -1176,7 +1176,7 @@ public class GameSceneController: MonoBehaviour
 			TutorialPanel.SetActive (true);
 			TutorialPanel.GetComponent<TutorialController> ().TutName = "SendGuestDrink";
 			TutorialPanel.GetComponent<TutorialController> ().TUTBUTTON = tutorialGuest;
-			TutorialPanel.GetComponent<TutorialController> ().METHODFDSRIPT = null;
+			TutorialPanel.GetComponent<TutorialController> ().METHODFDSCRIPT = null;
 			TutorialPanel.GetComponent<TutorialController> ().InitTutorialPanel ();
 			TutorialFlag = true;
 		}
@@ -1200,11 +1200,11 @@ public class GameSceneController: MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Serachs the bowl flag.
+	/// Searches the bowl for a food.
 	/// </summary>
 	/// <returns><c>true</c>, if the food is in the bowl, <c>false</c> otherwise.</returns>
 	/// <param name="F_name">F_name.</param>
-	private bool SerachFoodInBowl (int F_name)
+	private bool SearchFoodInBowl (int F_name)
 	{
 		for (int i = 0; i<m_currentFoodList.Count; i++) {
 			if (m_currentFoodList [i] == F_name) {
@@ -1228,13 +1228,13 @@ public class GameSceneController: MonoBehaviour
 		SoupInBowl.SetActive (true);
 		// Soup joins the bowl's ingredient list as 301 or 302. Pressing the same soup a second
 		// time is ignored, before any sound.
-		if (soupFlag == 1 && !SerachFoodInBowl (301)) {
+		if (soupFlag == 1 && !SearchFoodInBowl (301)) {
 			m_currentFoodList.Add (301);
-		} else if (SerachFoodInBowl (301) && soupFlag == 1) {
+		} else if (SearchFoodInBowl (301) && soupFlag == 1) {
 			return;
-		} else if (soupFlag == 2 && !SerachFoodInBowl (302)) {
+		} else if (soupFlag == 2 && !SearchFoodInBowl (302)) {
 			m_currentFoodList.Add (302);
-		} else if (SerachFoodInBowl (302) && soupFlag == 2) {
+		} else if (SearchFoodInBowl (302) && soupFlag == 2) {
 			return;
 		}
 		
@@ -1512,7 +1512,7 @@ public class GameSceneController: MonoBehaviour
 	/// <summary>
 	/// Phone restock: shows a bar on the slot, then adds the stock after two seconds.
 	/// </summary>
-	public void AddTelePhonePogress (int index)
+	public void AddTelePhoneProgress (int index)
 	{
 		GameObject pan = new GameObject ();
 		pan.name = "Tele_progress";

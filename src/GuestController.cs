@@ -132,7 +132,7 @@ public class GuestController : MonoBehaviour, IPointerClickHandler
         }
     }
 
-    public int SETGUSETSTATUE{
+    public int SETGUESTSTATUE{
         get { return m_Statues;}
         set
         {
@@ -681,7 +681,7 @@ public class GuestController : MonoBehaviour, IPointerClickHandler
                     GameController.TutorialPanel.SetActive(true);
                     GameController.TutorialPanel.GetComponent<TutorialController>().TutName = "UseSnack";
                     GameController.TutorialPanel.GetComponent<TutorialController>().TUTBUTTON = snackbtn;
-                    GameController.TutorialPanel.GetComponent<TutorialController>().METHODFDSRIPT = snackbtn.GetComponent<FoodBtnScript>();
+                    GameController.TutorialPanel.GetComponent<TutorialController>().METHODFDSCRIPT = snackbtn.GetComponent<FoodBtnScript>();
                     GameController.TutorialPanel.GetComponent<TutorialController>().InitTutorialPanel();
                 }
                 // The animation restarts at the first frame after the previous mood's range, so

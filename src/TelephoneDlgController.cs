@@ -251,7 +251,7 @@ public class TelephoneDlgController : MonoBehaviour
                 continue;
             // Each picked slot goes into the delayed delivery, while the express order adds it at
             // once instead.
-            GameController.AddTelePhonePogress(i);
+            GameController.AddTelePhoneProgress(i);
         }
 
         // Coins are taken in BuyPendingFood two seconds later, from this order's total kept in

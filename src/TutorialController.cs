@@ -56,7 +56,7 @@ public class TutorialController : MonoBehaviour,IPointerClickHandler
     /// Mirror of METHODBTNSCRIPT: a food script clears the button script and takes its parent and
     /// function name.
     /// </summary>
-    public FoodBtnScript METHODFDSRIPT
+    public FoodBtnScript METHODFDSCRIPT
     {
         set { M_FoodScript = value;M_btnScript = null;
             if (value != null)
