@@ -181,7 +181,8 @@ public class GameSaveController : MonoBehaviour {
 			for(int i=0;i<7;i++){
 				GameData.KitchenUpgrade[i] =0;
 			}
-			// Kitchen slots 0, 1, 2, 5 and 6 start at level 1, while slots 3 and 4 start at 0.
+			// The drinks, the telephone and the kitchen start at level 1; the fortune cat and the
+			// snack start at 0.
 			GameData.KitchenUpgrade[(int)KITCHENUPGRADE.DrinkTea] = 1;
 			GameData.KitchenUpgrade[(int)KITCHENUPGRADE.DrinkBeer] = 1;
 			GameData.KitchenUpgrade[(int)KITCHENUPGRADE.DrinkWine] = 1;

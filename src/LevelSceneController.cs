@@ -66,9 +66,6 @@ public class LevelSceneController : MonoBehaviour,IDragHandler, IEndDragHandler
 	}
 
 	public void OnEndDrag(PointerEventData eventData){
-		if (GameData.TestMode) {
-			return;
-		}
 	}
 	public void ViewUpgradeStatues(){
 		if (GameData.AchievementCount <= 0) {
